@@ -112,6 +112,7 @@ namespace Updater
                 catch
                 {
                 MessageBox.Show("Check your USB stick.\n Can not find the Flash folder with the software update");
+                return;
                 }
 
 				progressBar.Maximum = Auxiliary_Functions.FileCount+10;
