@@ -2,8 +2,6 @@ using System;
 using System.IO.Ports;
 using System.Windows.Forms;
 
-using Shockmaster.Globals;
-
 namespace Shockmaster
 {
     //###################################################################################################
@@ -42,11 +40,11 @@ namespace Shockmaster
                 }
                 else if (os_info.Version.Major == 6)
                 {
-                    if (Globals.Globals.CurrentµCMode == Globals.Globals.µCMode.LPC24xx)
+                    if (Globals.CurrentµCMode == Globals.µCMode.Compulab)
                     {
                         RS232Port = new SerialPort("COM4:", 19200, Parity.None, 8, StopBits.One); //create new serial port
                     }
-                    else if (Globals.Globals.CurrentµCMode == Globals.Globals.µCMode.Tegra2)
+                    else if (Globals.CurrentµCMode == Globals.µCMode.Tegra2)
                     {
                         RS232Port = new SerialPort("COM1:", 19200, Parity.None, 8, StopBits.One); //create new serial port
                     }
@@ -124,10 +122,10 @@ namespace Shockmaster
                     {
                         // The stored length is checked against RXMessageLength in the next state,
                         // so a partial or oversized read fails that check.
-                        Globals.Globals.CurrentRXMessageLength = RS232Port.BytesToRead;
-                        if (Globals.Globals.CurrentRXMessageLength > 0)
+                        Globals.CurrentRXMessageLength = RS232Port.BytesToRead;
+                        if (Globals.CurrentRXMessageLength > 0)
                         {
-                            RS232Port.Read(RS232RxBuffer, 0, Globals.Globals.CurrentRXMessageLength);
+                            RS232Port.Read(RS232RxBuffer, 0, Globals.CurrentRXMessageLength);
                         }
                     }
                     RS232CommunicationState = CommunicationState.Analyse_Answer;
@@ -139,7 +137,7 @@ namespace Shockmaster
                     // When nothing was read, the buffer still holds the previous reply; only the
                     // length check keeps that stale data from being decoded again.
                     CalcCRC(RS232RxBuffer, (int)(RXMessageLength-2), out CalcCRC_High, out CalcCRC_Low);
-                    if (RS232RxBuffer[1] == 0x4F && Globals.Globals.CurrentRXMessageLength == RXMessageLength && CalcCRC_High == RS232RxBuffer[RXMessageLength - 2] && CalcCRC_Low == RS232RxBuffer[RXMessageLength - 1])
+                    if (RS232RxBuffer[1] == 0x4F && Globals.CurrentRXMessageLength == RXMessageLength && CalcCRC_High == RS232RxBuffer[RXMessageLength - 2] && CalcCRC_Low == RS232RxBuffer[RXMessageLength - 1])
                     {
                         HexToByte(RS232RxBuffer[6], RS232RxBuffer[7], out ShockwaveModule.Inputs);
                         // Bits 0 and 1 of Inputs are inverted after decoding; the other bits are

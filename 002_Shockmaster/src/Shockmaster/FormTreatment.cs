@@ -139,7 +139,7 @@ namespace Shockmaster
 	    this.FormMain = FormMain;
 	    
 	    //Determine the right interval for the fade-in function in respect to the speed that was chosen
-	    this.FormMain.FormTreatment.FadeInTimer.Interval = Convert.ToInt32(1/XmlData.XMLParameters.Params[0].FadeInSpeed * 10000);
+	    this.FormMain.FormTreatment.FadeInTimer.Interval = Convert.ToInt32(1.0/XmlData.XMLParameters.Params[0].FadeInSpeed * 10000);
 	    
 	    //Draw all elements that will not change during execution of the program
 	    DrawFormElements();

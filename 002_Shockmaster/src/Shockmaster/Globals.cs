@@ -188,10 +188,10 @@ namespace Shockmaster
 
         #region ASCII DIR
         /// <summary>
-        /// CodeBase is a URI form of the assembly path, and GetDirectoryName keeps that form. Every
-        /// folder below is built from it, and all are set once when the class is first used.
+        /// The folder of the program file. Every folder below is built from it, and all are set
+        /// once when the class is first used.
         /// </summary>
-        public static string CurrentDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+        public static string CurrentDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         public static string DatafilesDir = CurrentDir + @"\Datafiles\";
         public static string BitmapsDir = CurrentDir + @"\Bitmaps\";
         public static string FontsDir = CurrentDir + @"\Fonts\";

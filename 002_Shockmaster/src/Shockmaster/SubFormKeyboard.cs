@@ -70,8 +70,8 @@ namespace Shockmaster
         /// <summary>
         /// Key order matches ButtonCoord: three rows of 10, 9 and 7 keys.
         /// </summary>
-        private static char[] Keyb1 = { 'q', 'w', 'e', 'r', 't', 'y', 'u', 'i', 'o', 'p', 'a', 's', 'd', 'f', 'g', 'h', 'j', 'k', 'l', 'z', 'x', 'c', 'v', 'b', 'n', 'm' };
-        private static char[] Keyb2 = { 'Q', 'W', 'E', 'R', 'T', 'Y', 'U', 'I', 'O', 'P', 'A', 'S', 'D', 'F', 'G', 'H', 'J', 'K', 'L', 'Z', 'X', 'C', 'V', 'B', 'N', 'M' };
+        internal static char[] Keyb1 = { 'q', 'w', 'e', 'r', 't', 'y', 'u', 'i', 'o', 'p', 'a', 's', 'd', 'f', 'g', 'h', 'j', 'k', 'l', 'z', 'x', 'c', 'v', 'b', 'n', 'm' };
+        internal static char[] Keyb2 = { 'Q', 'W', 'E', 'R', 'T', 'Y', 'U', 'I', 'O', 'P', 'A', 'S', 'D', 'F', 'G', 'H', 'J', 'K', 'L', 'Z', 'X', 'C', 'V', 'B', 'N', 'M' };
         /// <summary>
         /// The 15 keys match ButtonCoord_Num1, three rows of five.
         /// </summary>
@@ -87,7 +87,7 @@ namespace Shockmaster
         /// Top-left corner of each key, relative to PictureKeyboard1. Entries must stay in the same
         /// order as the character arrays.
         /// </summary>
-        private static int[,] ButtonCoord = { {28,7},{96,7},{164,7},{232,7},{300,7},{368,7},{436,7},{504,7},{572,7},{640,7},
+        internal static int[,] ButtonCoord = { {28,7},{96,7},{164,7},{232,7},{300,7},{368,7},{436,7},{504,7},{572,7},{640,7},
 										      {59,70},{127,70},{195,70},{263,70},{331,70},{399,70},{467,70},{535,70},{603,70},
                                               {95,133},{163,133},{231,133},{299,133},{367,133},{435,133},{503,133}    };
         private static int[,] ButtonCoord_Num1 = { {231,7},{299,7},{367,7},{435,7},{502,7},

@@ -193,7 +193,7 @@ namespace Shockmaster
                 NewID = XmlData.XMLTempIndication.Sequence.AddSequenceRow(XmlData.XMLTempIndication.Indication.FindByID(XmlData.XMLSelectedIndicationID), XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].Name, "", XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].Applicator, 0, 0, 0, 0, XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].Pressure, XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].Shocks, XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].Frequency, 0, 0, 0).ID;
                 for (int j = 0; j < XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].GetTreatmentPicRows().Length; j++)
                 {
-                    XmlData.XMLTempIndication.TreatmentPic.AddTreatmentPicRow(NewPicID, XmlData.XMLMergedIndications.Sequence.FindByID(NewID), XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].GetTreatmentPicRows()[j].TreatmentPicPath);
+                    XmlData.XMLTempIndication.TreatmentPic.AddTreatmentPicRow(NewPicID, XmlData.XMLTempIndication.Sequence.FindByID(NewID), XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(TreatmentID).GetSequenceRows()[i].GetTreatmentPicRows()[j].TreatmentPicPath);
                     NewPicID++;
                 }
             }
@@ -337,6 +337,7 @@ namespace Shockmaster
             //Slider
             if (sender == Slider)
             {
+                HoldDownTimer.Enabled = true;
                 // The top 52 px and the bottom of the slider image act as arrow areas, each moving
                 // the list one step. Clicks on the track jump the button only when the list can
                 // scroll.
@@ -747,6 +748,7 @@ namespace Shockmaster
             // HoldDownTimer
             // 
             this.HoldDownTimer.Interval = 500;
+            this.HoldDownTimer.Tick += new EventHandler(this.HoldDownTimer_Tick);
             // 
             // Comment
             // 
