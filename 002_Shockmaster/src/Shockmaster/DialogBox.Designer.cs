@@ -35,6 +35,7 @@ namespace Shockmaster
             this.Controls.Add(this.DialogTemplate);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Location = new System.Drawing.Point(180, 135);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Name = "DialogBox";
             this.Text = "QuestionBox";
             this.TopMost = true;

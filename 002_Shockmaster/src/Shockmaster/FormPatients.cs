@@ -218,7 +218,6 @@ namespace Shockmaster
             XmlData.Read_Patient_Data(ID, true);
             XmlData.XMLSelectedPatientID = ID;
             SubFormSelectIndicationForPatient FormSelect = new SubFormSelectIndicationForPatient(FormMain);
-            FormSelect.StartPosition = FormStartPosition.Manual;
             FormSelect.Show();
         }
     }

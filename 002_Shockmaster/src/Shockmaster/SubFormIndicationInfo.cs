@@ -594,6 +594,7 @@ namespace Shockmaster
             this.Controls.Add(this.IndicationInfoTemplate);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Location = new System.Drawing.Point(0, 42);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "SubFormIndicationInfo";

@@ -2634,6 +2634,7 @@ namespace Shockmaster
 			this.Controls.Add(this.Panel_Keyboard_1);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.Location = new System.Drawing.Point(0, 42);
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "SubFormKeyboard";

@@ -633,6 +633,7 @@ namespace Shockmaster
 			this.Controls.Add(this.SelectIndicationTemplate);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.Location = new System.Drawing.Point(0, 42);
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "SubFormSelectIndication";

@@ -784,6 +784,7 @@ namespace Shockmaster
             this.Controls.Add(this.SelectIndicationForPatientTemplate);
             this.FormBorderStyle = FormBorderStyle.None;
             this.Location = new Point(0, 42);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "SubFormSelectIndicationForPatient";

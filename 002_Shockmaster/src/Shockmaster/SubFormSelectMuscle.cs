@@ -132,7 +132,6 @@ namespace Shockmaster
             if (SelItemIndex < Muscles.Length)
             {
                 SubFormHelpInfo SubForm = new SubFormHelpInfo(Muscles[SelItemIndex].ID, FormHelp);
-                SubForm.StartPosition = FormStartPosition.Manual;
                 SubForm.Show();
             }
         }

@@ -10,6 +10,50 @@ namespace Shockmaster
 {
     public static class XmlData
     {
+        // IDs of the fixed protocols listed per body area; custom protocols have IDs of 100 and above.
+        public enum IndicationIDs
+        {
+            Elbow_Triceps = 1,
+            Elbow_Tennis = 2,
+            Elbow_Golf = 3,
+            Wrist_Tennis = 4,
+            Wrist_Golf = 5,
+            Wrist_StyloHyoid = 6,
+            Elbow_Radial = 7,
+            Wrist_Radial = 8,
+            Wrist_Ulnar = 9,
+            Ankle_Talar = 10,
+            Ankle_Plantar = 11,
+            Ankle_Heel = 12,
+            Ankle_Sprain = 13,
+            Foot_Hallux = 14,
+            Foot_Metatarso = 15,
+            Shoulder_Subacromial = 16,
+            Shoulder_Subacromial_Bicipital = 17,
+            Shoulder_Deltoid = 18,
+            Shoulder_Subscapularis = 19,
+            Neck_Sternooccipetus = 20,
+            Neck_Trapezius = 21,
+            Hip_Gluteal = 22,
+            Hip_Trochanter = 23,
+            Thigh_Hamstrings = 24,
+            Thigh_Quadriceps = 25,
+            Thigh_Adductors = 26,
+            Thigh_Exernum = 27,
+            Knee_Patella = 28,
+            Knee_MCL = 29,
+            Knee_LCL = 30,
+            Knee_TA_Medialis = 31,
+            Knee_TA_Lateralis = 32,
+            Thigh_Vastus_Lateralis = 33,
+            Thigh_Vastus_Medialis = 34,
+            Shank_Achilles = 35,
+            Shank_Anterior_Tibialis = 36,
+            Shank_Posterior_Tibialis = 37,
+            Shank_Peroneus = 38,
+            Shank_Soleus = 39
+        }
+
         public static Datafiles._Params XMLParameters;
         public static Datafiles.NonResettableSoftwareParams XMLNonResettableParameters;
         public static Datafiles.LanguageStrings XMLLanguageStrings;
