@@ -226,7 +226,9 @@ namespace Shockmaster
 
         /// <summary>
         /// One frame of the module's state machine takes four ticks: send, read, analyse, sleep.
-        /// On the service screen the outputs come from its manual controls.
+        /// At 200 ms a tick the request has gone out in its 5-byte chunks and the whole answer
+        /// has arrived before the read. On the service screen the outputs come from its manual
+        /// controls.
         /// </summary>
         private void MainTimer_Tick(object sender, EventArgs e)
         {
@@ -309,7 +311,7 @@ namespace Shockmaster
             // 
             // MainTimer
             // 
-            this.MainTimer.Interval = 100;
+            this.MainTimer.Interval = 200;
             this.MainTimer.Tick += new EventHandler(this.MainTimer_Tick);
             // 
             // FormMain
