@@ -1366,8 +1366,7 @@ namespace Shockmaster
 
             string PatientFilesPath = "";
             string PatientFileNameFilter = "";
-            // This clears the local archive folder, but both conversion branches below write into
-            // the normal patients folder.
+            // This clears the local archive folder, which the branches below fill again.
             if (Directory.Exists("\\Hard Disk\\") && Directory.Exists(Globals.PatientsArchiveDir))
             {
                 foreach (string TempFile in Directory.GetFiles(Globals.PatientsArchiveDir))
@@ -1437,7 +1436,7 @@ namespace Shockmaster
                                     }
 
                                     NewData.AcceptChanges();
-                                    NewData.WriteXml(Globals.PatientsDir + "Patient_" + id + ".xml");
+                                    NewData.WriteXml(Globals.PatientsArchiveDir + "Patient_" + id + ".xml");
                                     NewData.Clear();
                                     NewData.AcceptChanges();
 

@@ -226,7 +226,7 @@ namespace Shockmaster
                     ParamSave_Pending = false;
 
                     // reset for detection of not going to 0 after treatment
-                    if (Current_Shocks >= Set_Shocks)
+                    if (Current_Shocks >= Set_Shocks && Set_Shocks != -1 || Current_Shocks == 65535)
                     {
                         ShockCounter_At_HP1_Start_Trig = 0;
                     }
@@ -264,7 +264,7 @@ namespace Shockmaster
                     ParamSave_Pending = false;
 
                     // reset for detection of not going to 0 after treatment
-                    if (Current_Shocks >= Set_Shocks)
+                    if (Current_Shocks >= Set_Shocks && Set_Shocks != -1 || Current_Shocks == 65535)
                     {
                         ShockCounter_At_HP2_Start_Trig = 0;
                     }

@@ -823,7 +823,7 @@ namespace Shockmaster
             // Warnings are reported too, so any schema warning also marks the file invalid through
             // HandleValidationEvent.
             settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
-            settings.ValidationType = ValidationType.Auto;
+            settings.ValidationType = ValidationType.Schema;
             settings.ValidationEventHandler += eventHandler;
             settings.Schemas.Add(openapiScheme);
             StringReader source = new StringReader(temp);
