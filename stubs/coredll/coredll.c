@@ -13,7 +13,8 @@
  *   IntPtr CreateFontIndirect(LOGFONT *lf)   returns 0 (the program falls back to the default font)
  *   int    HideCaret(IntPtr hWnd)            returns 1, does nothing
  *   int    TouchCalibrate(void)              returns 1, there is no touch panel
- *   int    SetLocalTime(SYSTEMTIME *st)      returns 1, never changes this machine's clock
+ *   int    SetLocalTime(SYSTEMTIME *st)      prints the requested local date and time on stderr
+ *            ("SetLocalTime: 2026-12-14 13:26:00"); returns 1, never changes this machine's clock
  *
  * Build: gcc -shared -fPIC -O2 -o libcoredll.so coredll.c -lX11 -lXtst
  */
@@ -390,8 +391,11 @@ int TouchCalibrate(void)
     return 1;   /* no touch panel to calibrate */
 }
 
-int SetLocalTime(void *systemtime)
+/* SYSTEMTIME: eight WORDs, year, month, day of week, day, hour, minute, second, milliseconds. */
+int SetLocalTime(const uint16_t *st)
 {
-    (void)systemtime;
+    fprintf(stderr, "SetLocalTime: %04u-%02u-%02u %02u:%02u:%02u\n",
+            st[0], st[1], st[3], st[4], st[5], st[6]);
+    fflush(stderr);
     return 1;   /* report success; this machine's clock is never touched */
 }

@@ -170,8 +170,7 @@ namespace Shockmaster.Tests
             Pump(4000);
             Assert.Equal(FormMain.MenuType.Treatment, main.Current_Menu);
             Until(() => main.Current_Menu == FormMain.MenuType.Debug, "the service screen", 3000);
-            Release(Template, 324, 332);
-            Pump(300);
+            Pump(300);                              // the finger is lifted on the service screen, not on the hidden treatment screen
             Assert.Equal(FormMain.MenuType.Debug, main.Current_Menu);
 
             FormDebug debug = main.FormDebug;
@@ -188,11 +187,19 @@ namespace Shockmaster.Tests
             Until(() => module.Status()["count"] == "5" && Field<TextBox>(debug, "TxtCurrentShocks").Text == "5", "the manual count");
             var status = module.Status();
             Assert.Equal(new[] { "1", "1", "20", "100" }, new[] { status["valve1"], status["countenable"], status["pressure"], status["freq"] });
+            module.Send("press 1");                 // the handpiece button: seen in the readings, starts nothing
+            Until(() => Field<TextBox>(debug, "TxtInputs").Text == "1", "the press in the readings");
+            module.Send("release 1");
+            Until(() => (ShockwaveModule.Inputs & 1) == 0, "the release");
 
             Field<Button>(debug, "TouchCalButton").PerformClick();
             Field<Button>(debug, "WindowsButton").PerformClick();     // stubs/explorer
             Field<Button>(debug, "ExitDebugButton").PerformClick();
             Assert.Equal(FormMain.MenuType.Treatment, main.Current_Menu);
+            Pump(5500);                             // longer than the hold that opens the service screen
+            Assert.Equal(FormMain.MenuType.Treatment, main.Current_Menu);
+            Assert.Equal(ShockwaveModule.Active_Handpiece.None, ShockwaveModule.Current_Active_Handpiece);
+            Assert.Equal("0", module.Status()["valve1"]);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -110,6 +112,10 @@ namespace Shockmaster.Tests
             TypeKeys(C(keyboard, "PictureKeyboard1"), "knee", Field<TextBox>(keyboard, "Indication_Name"));
             Tap(C(keyboard, "TemplateIndication"), 760, 30);       // next: the values, shocks focused
             TypeDigits(C(keyboard, "PictureKeyboard2"), "1500", Field<TextBox>(keyboard, "Indication_Shocks"));
+            TextBox pressure = Field<TextBox>(keyboard, "Indication_Pressure");
+            pressure.Focus();
+            pressure.SelectAll();
+            TypeDigits(C(keyboard, "PictureKeyboard2"), "2,5", pressure);  // the pad's only separator
             Tap(C(keyboard, "PictureKeyboard2"), 350, 240);        // OK
 
             string file = Data + "/Indications/Custom_Indication_100.xml";
@@ -117,11 +123,13 @@ namespace Shockmaster.Tests
             Assert.Equal("knee", saved.Indication[0].Name);
             Assert.Equal(1, saved.Sequence.Count);
             Assert.Equal(1500, saved.Sequence[0].Shocks_Default);
+            Assert.Equal(25, saved.Sequence[0].Pressure_Default);
             Assert.Equal(100, XmlData.XMLMergedIndicationsViewList.Indication[list.SelItemIndex].ID);
 
             Tap(list.Template_List, 700, 330);                     // edit the selected one
             keyboard = Open<SubFormKeyboard>();
             Tap(C(keyboard, "TemplateIndication"), 760, 30);
+            Assert.Equal("2,5", Field<TextBox>(keyboard, "Indication_Pressure").Text);
             TypeDigits(C(keyboard, "PictureKeyboard2"), "2000", Field<TextBox>(keyboard, "Indication_Shocks"));
             Tap(C(keyboard, "PictureKeyboard2"), 350, 240);
             saved = Read<Datafiles.Indications>(file);
@@ -431,8 +439,9 @@ namespace Shockmaster.Tests
 
             Tap(C(settings, "PicSettings3"), 5, 5);                // date and time: each arrow sets the clock
             DateTime before = settings.DateTimeObject;
-            Tap(arrows, 110, 30);                                  // year up
+            string said = Stderr(() => Tap(arrows, 110, 30));      // year up
             Assert.Equal(before.AddYears(1), settings.DateTimeObject);
+            Assert.Equal("SetLocalTime: " + before.AddYears(1).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "\n", said);
             Tap(C(settings, "PicSettingsLanguage5"), 5, 5);        // minute down
             Tap(arrows, 30, 30);
             Assert.Equal(before.AddYears(1).AddMinutes(-1), settings.DateTimeObject);
@@ -449,6 +458,22 @@ namespace Shockmaster.Tests
             Tap(arrows, 110, 30);
             Assert.Equal(1000, main.FormTreatment.FadeInTimer.Interval);
             Assert.True(Wait(() => saved().FadeInSpeed == 10));    // saved by the main timer
+        }
+
+        [DllImport("libc")] private static extern int open(string path, int flags, int mode);
+        [DllImport("libc")] private static extern int dup(int fd);
+        [DllImport("libc")] private static extern int dup2(int fd, int fd2);
+        [DllImport("libc")] private static extern int close(int fd);
+
+        /// <summary>What the action writes on this process's stderr, where the native stand-ins write.</summary>
+        private string Stderr(Action action)
+        {
+            string path = Dir + "/stderr";
+            int file = open(path, 0x241, 420), saved = dup(2);     // O_WRONLY | O_CREAT | O_TRUNC, 0644
+            dup2(file, 2);
+            try { action(); }
+            finally { dup2(saved, 2); close(saved); close(file); }
+            return File.ReadAllText(path);
         }
 
         [Fact]

@@ -61,7 +61,8 @@ namespace Shockmaster
             XmlData.Read_Parameter_File();
             XmlData.Read_NonResettable_Parameter_File();
             XmlData.Read_Language_File();
-            Globals.CurrentCulture = CultureInfo.CurrentCulture;
+            // The keyboards' number pad has only ',' as a decimal separator.
+            Globals.CurrentCulture = new CultureInfo("de-DE");
             SetFonts();
             XmlData.Read_Treatment_Info_File();
             XmlData.Read_Medical_Info_File();
@@ -254,7 +255,11 @@ namespace Shockmaster
                 }
             }
 
-            ShockwaveModule.HandleShockwaveModuleState();
+            // On the service screen the outputs come from its check boxes, not from the module's state machine.
+            if (Current_Menu != MenuType.Debug)
+            {
+                ShockwaveModule.HandleShockwaveModuleState();
+            }
             FormTreatment.UpdateParameters();
             if (Current_Menu == MenuType.Debug)
             {

@@ -2036,6 +2036,7 @@ namespace Shockmaster
 	
 	private void EnterDebugTimer_Tick(System.Object sender, EventArgs e)
         {
+	    EnterDebugTimer.Enabled = false;
 	    FormMain.GotoMenu(FormMain.MenuType.Debug);
 	}
 	
