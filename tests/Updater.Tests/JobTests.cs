@@ -91,6 +91,18 @@ namespace Updater.Tests
         }
 
         [Fact]
+        public void U3_PatientNotConverted_StopsBeforeTheWipe()
+        {
+            Write(Data + "/Params.xml", ParamsV2);
+            Write(Data + "/Patients/Patient_1.xml", Set("NewDataSet", Row("Patient", "ID=0;Name=Bert Zwei;BirthDay=1955;Address=Weg 2;Remarks=r"))); // no Tel
+            Write(Usb + "/Flash/Shockmaster500/Shockmaster500.exe", "new");
+
+            Assert.StartsWith("UPDATE FAILED !", RunUpdate());
+            Assert.True(File.Exists(Data + "/Patients/Patient_1.xml"));
+            Assert.Equal(ParamsV2, File.ReadAllText(Data + "/Params.xml"));
+        }
+
+        [Fact]
         public void U5_StickWithoutFlash_MessageAndStop()
         {
             Write(Data + "/Params.xml", ParamsV2);
@@ -101,6 +113,7 @@ namespace Updater.Tests
             Assert.DoesNotContain("Update finished.", label);
             Assert.False(File.Exists(Data + "/NonResettableParams.xml"));
             Assert.True(File.Exists(Backup + "/Params.xml"));
+            Assert.Equal(ParamsV2, File.ReadAllText(Data + "/Params.xml")); // the device is not wiped
         }
     }
 }

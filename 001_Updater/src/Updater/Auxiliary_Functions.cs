@@ -341,10 +341,9 @@ namespace Updater
             StreamReader fd = new StreamReader(XMLFile);
             String TEXT = "";
 
-            // A read failure gives -1 so the file is skipped, but the reader is left open on that
-            // path.
+            // A read failure gives -1 so the file is skipped.
             try { TEXT = fd.ReadToEnd(); }
-            catch {return -1;}
+            catch { fd.Close(); return -1; }
 
             fd.Close();
 
@@ -687,7 +686,7 @@ namespace Updater
                             PatientIDCounter ++;
                         }                                
                     }
-                    catch { }
+                    catch { throw; }
                 }
             }
             else if (MultipleFiles)
@@ -722,7 +721,7 @@ namespace Updater
                                         PatientIDCounter++;
                                     }     
                                 }
-                                catch { }
+                                catch { throw; }
                         break;
 
                         case 3:  // VERSION 3
@@ -766,7 +765,7 @@ namespace Updater
                                         PatientIDCounter++;
                                     }                             
                                 }
-                                catch { }
+                                catch { throw; }
                         }
                         break;
 
@@ -847,7 +846,7 @@ namespace Updater
                             PatientIDCounter++;
                         }
                     }
-                    catch { }
+                    catch { throw; }
                 }
             }
             else if (MultipleFiles)
@@ -880,7 +879,7 @@ namespace Updater
                                     PatientIDCounter++;
                                 }
                             }
-                            catch { }
+                            catch { throw; }
                             break;
 
                         case 3:  // VERSION 3
@@ -917,7 +916,7 @@ namespace Updater
                                         PatientIDCounter++;
                                     }
                                 }
-                                catch { }
+                                catch { throw; }
                             }
                             break;
 

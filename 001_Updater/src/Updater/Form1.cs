@@ -89,22 +89,33 @@ namespace Updater
                 {
 				    Auxiliary_Functions.Convert_Backup_Params(RootPath,USBPath);
                 }
-                catch { }
+                catch
+                {
+                    Label.Text = "UPDATE FAILED !\nThe data files could not be backed up";
+                    return;
+                }
 
                 try
                 {
 				    Auxiliary_Functions.Convert_Backup_Indications(RootPath,USBPath);
                 }
-                catch { }
+                catch
+                {
+                    Label.Text = "UPDATE FAILED !\nThe data files could not be backed up";
+                    return;
+                }
 
                 try
                 {
                     Auxiliary_Functions.Convert_Backup_Patients(RootPath,USBPath);
                 }
-                catch { }
+                catch
+                {
+                    Label.Text = "UPDATE FAILED !\nThe data files could not be backed up";
+                    return;
+                }
 
 				Label.Text="Please wait...";
-				Auxiliary_Functions.RecursiveDelete(RootPath);
                 try
                 {
                     Auxiliary_Functions.GetFilesList(USBPath + "\\Flash");
@@ -114,6 +125,7 @@ namespace Updater
                 MessageBox.Show("Check your USB stick.\n Can not find the Flash folder with the software update");
                 return;
                 }
+				Auxiliary_Functions.RecursiveDelete(RootPath);
 
 				progressBar.Maximum = Auxiliary_Functions.FileCount+10;
 
