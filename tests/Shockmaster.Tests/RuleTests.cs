@@ -105,6 +105,55 @@ namespace Shockmaster.Tests
             Assert.Empty(Files(archive));
         }
 
+        [Fact]
+        public void PatientList_AFileCutOffMidRead_TheOthersKeepTheirNamesAndIds()
+        {
+            string cut = PatientXml(5, "Cut", "Off", "Hip@2019-01-01@100");
+            cut = cut.Substring(0, cut.IndexOf("<Sequence>"));                        // the write broke off
+            foreach (string[] files in new[] { new[] { "1", "2" }, new[] { "2", "1" } })  // the cut one read first in one of them
+            {
+                Write(Data + "/Patients/Patient_" + files[0] + ".xml", cut);
+                Write(Data + "/Patients/Patient_" + files[1] + ".xml", PatientXml(2, "Amy", "Adams"));
+                XmlData.Read_Patient_Names();
+                Assert.Equal(new[] { "2 Adams" }, Rows<Patients.PatientRow>(XmlData.XMLPatientListFormData.Patient).Select(p => p.ID + " " + p.Last_Name));
+                Assert.Equal(2, XmlData.Max_Patient_ID);
+            }
+        }
+
+        [Fact]
+        public void PatientTreatment_ChoiceSliderDraggedBackAfterAnArrow_TheRowsFollowTheIndex()
+        {
+            Patient(0, "Eva", "Test", "A@2020-01-01@1", "B@2020-01-01@1", "C@2020-01-01@1", "D@2020-01-01@1", "E@2020-01-01@1", "F@2020-01-01@1");
+            FormMain main = StartProgram();
+            Menu(main, 80, 330);
+            Tap(main.FormPatients.PicList1, 5, 5);
+            Tap(main.FormPatients.Template_List, 700, 250);
+            var choice = Open<SubFormSelectIndicationForPatient>();
+            Control slider = C(choice, "Slider");
+            Cursor.Position = new System.Drawing.Point(10, choice.Top + 170 + C(choice, "ScrollButton").Height / 2);
+            Tap(slider, 10, 150);                                  // the button dragged to index 1 of 3
+            Tap(slider, 10, 300);                                  // down: 2
+            Tap(slider, 10, 150);                                  // dragged back: 1
+            Assert.Equal(1, Field<int>(choice, "ScrollIndex"));
+            string shown = Shown(C(choice, "PicInd1"));
+            typeof(SubFormSelectIndicationForPatient).GetMethod("DrawList", Any).Invoke(choice, null);
+            Assert.Equal(shown, Shown(C(choice, "PicInd1")));
+        }
+
+        [Fact]
+        public void Help_MedicalListShorterThanTheRows_AnEmptyRowOpensNothing()
+        {
+            Write(Data + "/MedicalInfo_EN.xml", "<MedicalInfo>" + Row("Indication", "ID=0;Name=One;Info=first") + Row("Indication", "ID=1;Name=Two;Info=second") + "</MedicalInfo>");
+            FormMain main = StartProgram();
+            Menu(main, 200, 330);
+            Tap(C(main.FormHelp, "HelpTemplate"), 700, 150);       // medical info: two rows
+            Tap(C(main.FormHelp, "PicList5"), 5, 5);               // nothing selected yet
+            Tap(C(main.FormHelp, "PicList2"), 5, 5);
+            Open<SubFormHelpInfo>().Dispose();
+            Tap(C(main.FormHelp, "PicList5"), 5, 5);               // not the row selected before either
+            Assert.Empty(Application.OpenForms.OfType<SubFormHelpInfo>().Where(f => !f.IsDisposed));
+        }
+
         [Theory]
         [InlineData(false, true, false, true)]
         [InlineData(true, false, true, false)]

@@ -96,6 +96,7 @@ namespace Shockmaster.Tests
             Tap(info.ButtonNext, 5, 5);
             Assert.Equal(2, Field<int>(info, "Seq_Number"));
             Assert.False(info.ButtonNext.Visible);
+            Tap(C(info, "SeqPicture"), 5, 5);                      // a sequence without pictures
             Tap(info.ButtonPrevious, 5, 5);
             Assert.Equal(1, Field<int>(info, "Seq_Number"));
         }
@@ -388,6 +389,13 @@ namespace Shockmaster.Tests
             info = Open<SubFormHelpInfo>();
             Assert.Equal(XmlData.XMLMedical.Indication[1].Info, Field<TextBox>(info, "InfoTextbox").Text);
             Tap(C(info, "HelpInfoTemplate"), 400, 400);
+            Cursor.Position = new System.Drawing.Point(590, help.Top + 178 + C(help, "ScrollButton").Height / 2);
+            Tap(template, 590, 200);                               // the slider dragged to index 2
+            Tap(template, 580, 380);                               // down: 3
+            Tap(template, 590, 200);                               // dragged back: 2, and the rows follow
+            string shown = Shown(C(help, "PicList1"));
+            help.DrawMedicalList();
+            Assert.Equal(shown, Shown(C(help, "PicList1")));
 
             Tap(template, 700, 270);                               // anatomical atlas
             Tap(template, 190, 85);                                // posterior shoulder, left
@@ -489,8 +497,14 @@ namespace Shockmaster.Tests
                 Release(menu, 320, 330);
                 FormSettings settings = main.FormSettings;
                 Tap(C(settings, "PicSettings7"), 5, 5);
+                var fail = new System.Drawing.Bitmap(4, 4);       // the fail pictures in red, to be seen
+                System.Drawing.Graphics.FromImage(fail).Clear(System.Drawing.Color.Red);
+                var shipped = new[] { Bitmaps.Fail_Import, Bitmaps.Fail_Export1 };
+                Bitmaps.Fail_Import = Bitmaps.Fail_Export1 = fail;
+                Func<string, bool> failed = pic => ((System.Drawing.Bitmap)((PictureBox)C(settings, pic)).Image).GetPixel(1, 1).ToArgb() == fail.GetPixel(1, 1).ToArgb();
 
                 Tap(C(settings, "ButtonLarge2"), 70, 30);          // export
+                Assert.False(failed("PicSettingsLanguage6"));
                 Assert.Equal(File.ReadAllText(Data + "/Patients/Patient_0.xml"), File.ReadAllText(Stick.Root + "/Patients/Patient_0.xml"));
                 Assert.Equal(File.ReadAllText(Data + "/Patients/Archive/Patient_1.xml"), File.ReadAllText(Stick.Root + "/Patients/Archive/Patient_1.xml"));
 
@@ -503,6 +517,19 @@ namespace Shockmaster.Tests
                 Assert.Equal(new[] { "Patient_1.xml", "Patient_2.xml" }, Files(Data + "/Patients/Archive"));
                 Assert.Equal("Vier", XmlData.XMLPatientListFormData.Patient[0].Last_Name);
                 Assert.Equal(1, XmlData.XMLPatientListFormData.Patient.Count);
+                Assert.False(failed("PicSettingsLanguage3"));
+
+                Write(Stick.Root + "/Patients/Patient_4.xml", "<NewDataSet><Patient><ID>0</ID><Country>DE</Country>"); // cut off
+                AnswerDialogs(DialogResult.Yes);
+                Tap(C(settings, "ButtonLarge1"), 70, 30);
+                Assert.True(failed("PicSettingsLanguage3"));
+
+                System.Diagnostics.Process.Start("mount", "-t tmpfs -o size=4k tmpfs \"" + Stick.Root + "\"").WaitForExit(); // a full stick
+                Tap(C(settings, "ButtonLarge2"), 70, 30);
+                System.Diagnostics.Process.Start("umount", "\"" + Stick.Root + "\"").WaitForExit();
+                Assert.True(failed("PicSettingsLanguage6"));
+                Bitmaps.Fail_Import = shipped[0];
+                Bitmaps.Fail_Export1 = shipped[1];
             }
         }
     }

@@ -55,6 +55,16 @@ namespace Shockmaster.Tests
             return condition();
         }
 
+        /// <summary>What a picture box shows, to compare two drawings of it.</summary>
+        protected static string Shown(Control picture)
+        {
+            using (var stream = new MemoryStream())
+            {
+                ((PictureBox)picture).Image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return Convert.ToBase64String(stream.ToArray());
+            }
+        }
+
         protected static string Write(string path, string text)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));

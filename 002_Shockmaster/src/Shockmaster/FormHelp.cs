@@ -212,6 +212,8 @@ namespace Shockmaster
             // Each slot is drawn only when an item exists for it, so a list shorter than seven
             // rows never indexes past the table. Slots that are not drawn keep whatever was last
             // painted on them, which is why callers clear the list first.
+            // The slider drag compares its index with the one drawn last.
+            I_ScrollIndex_Previous = I_ScrollIndex;
             if (I_TotalListItems - I_ScrollIndex > 0)
             {
                 // The highlight is worked out relative to the first visible row. A selected item
@@ -719,7 +721,7 @@ namespace Shockmaster
                     SubFormHelpInfo SubForm = new SubFormHelpInfo(0, this);
                     SubForm.Show();
                 }
-                else if (Current_Screen == ScreenType.Medical_Info)
+                else if (Current_Screen == ScreenType.Medical_Info && I_TotalListItems > 0)
                 {
                     // I_SelItemIndex was set by the Mouse_Down on this same row, and that press
                     // happens before this release.
@@ -734,7 +736,7 @@ namespace Shockmaster
                     SubFormHelpInfo SubForm = new SubFormHelpInfo(1, this);
                     SubForm.Show();
                 }
-                else if (Current_Screen == ScreenType.Medical_Info)
+                else if (Current_Screen == ScreenType.Medical_Info && I_TotalListItems > 1)
                 {
                     SubFormHelpInfo SubForm = new SubFormHelpInfo(XmlData.XMLMedical.Indication[I_SelItemIndex].ID, this);
                     SubForm.Show();
@@ -747,28 +749,28 @@ namespace Shockmaster
                     SubFormHelpInfo SubForm = new SubFormHelpInfo(2, this);
                     SubForm.Show();
                 }
-                else if (Current_Screen == ScreenType.Medical_Info)
+                else if (Current_Screen == ScreenType.Medical_Info && I_TotalListItems > 2)
                 {
                     SubFormHelpInfo SubForm = new SubFormHelpInfo(XmlData.XMLMedical.Indication[I_SelItemIndex].ID, this);
                     SubForm.Show();
                 }
 			}
-			if(sender == PicList4)
+			if(sender == PicList4 && I_TotalListItems > 3)
 			{
                 SubFormHelpInfo SubForm = new SubFormHelpInfo(XmlData.XMLMedical.Indication[I_SelItemIndex].ID, this);
 				SubForm.Show();	
 			}
-			if(sender == PicList5)
+			if(sender == PicList5 && I_TotalListItems > 4)
 			{
                 SubFormHelpInfo SubForm = new SubFormHelpInfo(XmlData.XMLMedical.Indication[I_SelItemIndex].ID, this);
 				SubForm.Show();	
 			}
-			if(sender == PicList6)
+			if(sender == PicList6 && I_TotalListItems > 5)
 			{
                 SubFormHelpInfo SubForm = new SubFormHelpInfo(XmlData.XMLMedical.Indication[I_SelItemIndex].ID, this);
 				SubForm.Show();	
 			}
-			if(sender == PicList7)
+			if(sender == PicList7 && I_TotalListItems > 6)
 			{
                 SubFormHelpInfo SubForm = new SubFormHelpInfo(XmlData.XMLMedical.Indication[I_SelItemIndex].ID, this);
 				SubForm.Show();	

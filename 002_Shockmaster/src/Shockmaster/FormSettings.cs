@@ -32,6 +32,8 @@ namespace Shockmaster
 
         private bool Scroll_Down;
         private bool Scroll_Up;
+        // Set by the patient import when a file of the card could not be imported.
+        private bool ImportFailed;
 
         private DialogBox NewDialogBox;
 
@@ -728,14 +730,14 @@ namespace Shockmaster
                     ImportProgress.Visible = true;
                     Refresh();
 
+                    ImportFailed = false;
                     Import_Normal_Patients();
                     Import_Archived_Patients();
 
                     Refresh();
                     graphics = Graphics.FromImage(PicSettingsLanguage3.Image);
-                    // Pass or fail depends only on the card being present, not on whether any
-                    // patient was actually imported.
-                    if (Directory.Exists(@"\Hard Disk\"))
+                    // Fail when the card is missing or a patient file of it could not be imported.
+                    if (Directory.Exists(@"\Hard Disk\") && !ImportFailed)
                     {
                         graphics.DrawImage(Bitmaps.Pass_Import, 0, 0);
                     }
@@ -879,6 +881,7 @@ namespace Shockmaster
                     StrSize = graphics.MeasureString(XmlData.XMLSelectedStringRow.Export_Txt, Globals.Font_Size_2);
                     graphics.DrawString(XmlData.XMLSelectedStringRow.Export_Txt, Globals.Font_Size_2, Globals.BrushLargeButtonTxt, (ButtonLarge2.Width - StrSize.Width) / 2 + 1, 15);
                     ButtonLarge2.Refresh();
+                    bool ExportFailed = false;
 
 
                     if (Directory.Exists("\\Hard Disk\\") && Directory.Exists(Globals.PatientsDir))
@@ -908,14 +911,15 @@ namespace Shockmaster
                         {
                             try
                             {
-                                // A file that fails to copy is skipped silently, and the progress
-                                // bar does not advance for it.
+                                // A file that fails to copy is skipped, the progress bar does not
+                                // advance for it and the export shows the fail pictures.
                                 File.Copy(TempFile, @"\Hard Disk\Patients\" + Path.GetFileName(TempFile), true);
                                 ExportProgress.Value = ExportProgress.Value + 1;
                                 Refresh();
                             }
                             catch (Exception)
                             {
+                                ExportFailed = true;
                             }
                         }
                     }
@@ -949,11 +953,12 @@ namespace Shockmaster
                             }
                             catch (Exception)
                             {
+                                ExportFailed = true;
                             }
                         }
                     }
 
-                    if (Directory.Exists("\\Hard Disk\\"))
+                    if (Directory.Exists("\\Hard Disk\\") && !ExportFailed)
                     {
                         graphics = Graphics.FromImage(PicSettingsLanguage6.Image);
                         graphics.DrawImage(Bitmaps.Pass_Export1, 0, 0);
@@ -1177,8 +1182,7 @@ namespace Shockmaster
 
             ImportProgress.Value = 3;
             // The id and row counters start at 0 on every import, and output files are named
-            // Patient_<id>.xml. Running the archive import after this one also starts at 0, so its
-            // files can overwrite these same names in the patients folder.
+            // Patient_<id>.xml.
             int id = 0;
             int TreatmentID = 0;
             int SequenceID = 0;
@@ -1232,6 +1236,7 @@ namespace Shockmaster
                     }
                     catch
                     {
+                        ImportFailed = true;
                     }
                 }
             }
@@ -1275,6 +1280,7 @@ namespace Shockmaster
                             }
                             catch
                             {
+                                ImportFailed = true;
                             }
                             break;
                         case 3:
@@ -1332,23 +1338,22 @@ namespace Shockmaster
                             }
                             catch
                             {
+                                ImportFailed = true;
                             }
                             break;
                         case 4:
                             try
                             {
-                                // The file name is taken by removing the fixed Patients folder
-                                // prefix. This matches only files listed from that folder. A
-                                // version 4 file found in the card root, or in the Archive
-                                // subfolder, would keep an extra leading part in the copied name.
-                                string FileName = File_Name.Substring(@"\Hard Disk\Patients\".Length);
+                                // The file name is taken by removing the prefix of the folder it
+                                // was listed from.
+                                string FileName = File_Name.Substring(PatientFilesPath.Length);
                                 // Copy is called without overwrite, so it fails when the target
-                                // name already exists. The catch below turns that into a silent
-                                // skip.
+                                // name already exists. The catch below marks the import failed.
                                 File.Copy(File_Name, Globals.PatientsDir + FileName);
                             }
                             catch
                             {
+                                ImportFailed = true;
                             }
                             break;
                     }
@@ -1445,6 +1450,7 @@ namespace Shockmaster
                             }
                             catch
                             {
+                                ImportFailed = true;
                             }
                             break;
                         case 4:
@@ -1458,6 +1464,7 @@ namespace Shockmaster
                             }
                             catch
                             {
+                                ImportFailed = true;
                             }
                             break;
                     }

@@ -447,7 +447,8 @@ namespace Shockmaster
                     CurrentTreatmentPicture++;
                 }
             }
-            DrawSequencePicture();
+            if (NrOfTreatmentPictures > 0)
+                DrawSequencePicture();
         }
 
         private void AppPicture_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)

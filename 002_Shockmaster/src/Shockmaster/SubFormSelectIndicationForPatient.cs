@@ -208,6 +208,8 @@ namespace Shockmaster
         private void DrawList()
         {
             int i = 0;
+            // The slider drag compares its index with the one drawn last.
+            ScrollIndex_Previous = ScrollIndex;
 
             //Fixe Elemente
             if (ScrollIndex == 0)

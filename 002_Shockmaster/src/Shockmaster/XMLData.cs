@@ -331,7 +331,7 @@ namespace Shockmaster
                         // that file's rows.
                         TempIndications.Clear();
                     }
-                    catch { }
+                    catch { TempIndications.Clear(); }
                 }
             }
             TempIndications.Dispose();
@@ -362,7 +362,7 @@ namespace Shockmaster
                         if (tempid > Max_Indication_Archive_ID) Max_Indication_Archive_ID = tempid;
                         TempIndications.Clear();
                     }
-                    catch { }
+                    catch { TempIndications.Clear(); }
                 }
             }
             TempIndications.Dispose();
@@ -564,7 +564,7 @@ namespace Shockmaster
                         if (tempid > Max_Patient_Archive_ID) Max_Patient_Archive_ID = tempid;
                         TempPatients.Clear();
                     }
-                    catch { }
+                    catch { TempPatients.Clear(); }
                 }
             }
             Sort_ArchivePatientNames();
@@ -597,7 +597,7 @@ namespace Shockmaster
                         if (tempid > Max_Patient_ID) Max_Patient_ID = tempid;
                         TempPatients.Clear();
                     }
-                    catch { }
+                    catch { TempPatients.Clear(); }
                 }
             }
             Sort_PatientNames();
