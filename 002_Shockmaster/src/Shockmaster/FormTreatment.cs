@@ -151,39 +151,52 @@ namespace Shockmaster
 	    graphics.DrawImage(Bitmaps.Leds[0], 0, 0);
 	    
 	    //Draw the fade-in button	    
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Fade_In.Image);
 	    graphics.DrawImage(Bitmaps.Fade_In, 0, 0);
 	    
 	    //Draw the Pressure buttons
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Bar_Down.Image);
 	    graphics.DrawImage(Bitmaps.Press_Down, 0, 0);
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Shocks_Down.Image);
 	    graphics.DrawImage(Bitmaps.Shocks_Down, 0, 0);
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Hz_Down.Image);
 	    graphics.DrawImage(Bitmaps.Hz_Down, 0, 0);
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Bar_Up.Image);
 	    graphics.DrawImage(Bitmaps.Press_Up, 0, 0);
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Shocks_Up.Image);
 	    graphics.DrawImage(Bitmaps.Shocks_Up, 0, 0);
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Hz_Up.Image);
 	    graphics.DrawImage(Bitmaps.Hz_Up, 0, 0);	        	    
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Reset_shocks.Image);
 	    graphics.DrawImage(Bitmaps.Reset_shocks, 0, 0);
 	    
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(TreatmentTemplate.Image);
 	    graphics.DrawImage(Bitmaps.Template_Treatment,0,0);
 
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Seq_Prev.Image);
 	    graphics.DrawImage(Bitmaps.Previous_Sequence, 0, 0);
 	    
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Seq_Next.Image);
 	    graphics.DrawImage(Bitmaps.Next_Sequence, 0, 0);
 	    
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Seq_Finished.Image);
 	    graphics.DrawImage(Bitmaps.Check_Symbol, 0, 0);
 	    
 	    
 	    //The applicator template
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Template_Applicators.Image);
 
 	    //Draw the template for the applicators
@@ -200,21 +213,26 @@ namespace Shockmaster
 	    
 	    	    	    
 	    //The Vas box
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Template_Vas.Image);
 	    graphics.DrawImage(Bitmaps.Template_Vas, 0, 0);	    
 
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Button_Vas.Image);
 	    graphics.DrawImage(Bitmaps.Button_Vas, 0, 0);	    	    
 	    
 	    //The save button
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(SaveButton.Image);
 	    graphics.DrawImage(Bitmaps.Button_Save, 0, 0);	    
 
 	    //Sequence template
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(Template_Sequence.Image);
             graphics.DrawImage(Bitmaps.Template_Sequence, 0, 0);	    
 	    
 	    //Draw the applicator cube's for the applicator selection
+	    graphics.Dispose();
 	    graphics = Graphics.FromImage(App_Selection.Image);	    
 	    graphics.DrawImage(Bitmaps.LoadPictureFromDisk("Pics_Treatment\\Selection_App1.jpg", false), 0, 0);
 	    graphics.DrawString(XmlData.XMLSelectedStringRow.Applicator1, Globals.Font_Size_1, Globals.BrushListSelTxt, 70, 7);
@@ -696,6 +714,7 @@ namespace Shockmaster
 		CurrentAppID = XmlData.XMLMergedIndications.Indication.FindByID(XmlData.XMLSelectedIndicationID).GetSequenceRows()[Current_Seq_Number].Applicator1;
 		
                 graphics.DrawImage(Bitmaps.Applicators[CurrentAppID], new Rectangle(0, 60, Bitmaps.Applicators[CurrentAppID].Width, Bitmaps.Applicators[CurrentAppID].Height), 0, 0, Bitmaps.Applicators[CurrentAppID].Width, Bitmaps.Applicators[CurrentAppID].Height, GraphicsUnit.Pixel, Nottransparency);
+                Nottransparency.Dispose();
 	    		    
 	        //Now draw the picture icon indicators below the applicator icon
 	        if(NrOfTreatmentPictures > 1)
@@ -710,11 +729,15 @@ namespace Shockmaster
 		        {
 			    // The current picture is drawn 3 pixels larger on every side, centred on the same
 			    // spot as the normal marker.
-			    graphics.FillRectangle(new SolidBrush(Color.FromArgb(35, 61, 205)), PictureIconStartPos + ((PicIconWidth + PicIconSpace) * loop) - 3 , PicIconYPos - 3, PicIconWidth + 6, PicIconHeight + 6);
+			    SolidBrush PicIconBrush = new SolidBrush(Color.FromArgb(35, 61, 205));
+			    graphics.FillRectangle(PicIconBrush, PictureIconStartPos + ((PicIconWidth + PicIconSpace) * loop) - 3 , PicIconYPos - 3, PicIconWidth + 6, PicIconHeight + 6);
+			    PicIconBrush.Dispose();
 		        }
 		        else
 		        {
-			    graphics.FillRectangle(new SolidBrush(Color.FromArgb(55, 81, 225)), PictureIconStartPos + ((PicIconWidth + PicIconSpace) * loop) , PicIconYPos, PicIconWidth, PicIconHeight);			
+			    SolidBrush PicIconBrush = new SolidBrush(Color.FromArgb(55, 81, 225));
+			    graphics.FillRectangle(PicIconBrush, PictureIconStartPos + ((PicIconWidth + PicIconSpace) * loop) , PicIconYPos, PicIconWidth, PicIconHeight);			
+			    PicIconBrush.Dispose();
 		        }
 	            }
 	        }
@@ -786,6 +809,7 @@ namespace Shockmaster
 			App_Selection.Location = new Point(2, 238);
 		break;		
 	    }	    
+	    graphics.Dispose();
 	}
 	
 	///<summary>
@@ -863,6 +887,7 @@ namespace Shockmaster
 	    graphics.DrawImage(Bitmaps.LoadPictureFromDisk("Pics_Treatment\\Left.jpg", false),0,0);
 	    graphics.DrawString(XmlData.XMLSelectedStringRow.Left, Globals.Font_Size_3, Globals.BrushLeftRightSelTxt, 307, 50);
 	    graphics.DrawString(XmlData.XMLSelectedStringRow.Right, Globals.Font_Size_3, Globals.BrushLeftRightTxt, 100, 50);
+	    graphics.Dispose();
 	    Current_Side = Side.left;
 	    Side_Selected = false;	       	    	    
 	    
@@ -1118,6 +1143,7 @@ namespace Shockmaster
 	    graphics.DrawString(TextToDraw, Globals.Font_Size_1, Globals.BrushTitleTxt, SequenceTitleCenter - StringSize.Width/2, 12);	    
 	    
 	    Template_Sequence.Refresh();
+	    graphics.Dispose();
 	}
 	
 	public void ClearTreatment()
@@ -1509,6 +1535,8 @@ namespace Shockmaster
 			Graphics graphics = Graphics.FromImage(Comment.Image);		    
 			SizeF StringSize = graphics.MeasureString(NameString, Globals.Font_Size_1);
 			Comment.Width = (int)StringSize.Width + 10;
+			graphics.Dispose();
+			Comment.Image.Dispose();
 			Comment.Image = new Bitmap(Comment.Width, Comment.Height);
 			graphics = Graphics.FromImage(Comment.Image);
 			
@@ -1518,6 +1546,7 @@ namespace Shockmaster
 			
 			Comment.Location = new Point(2, 104);
 			Comment.Show();
+			graphics.Dispose();
 		    }
 		    else
 		    {
@@ -1561,6 +1590,8 @@ namespace Shockmaster
                         {
 			    SizeF StringSize = graphics.MeasureString(OriginalString, Globals.Font_Size_1);
 			    Comment.Width = (int)StringSize.Width + 10;
+			    graphics.Dispose();
+			    Comment.Image.Dispose();
 			    Comment.Image = new Bitmap(Comment.Width, Comment.Height);
 			    graphics = Graphics.FromImage(Comment.Image);
 			
@@ -1571,6 +1602,7 @@ namespace Shockmaster
 			    Comment.Location = new Point(230 - (Comment.Width/2), 15);
 			    Comment.Show();
 			}
+			graphics.Dispose();
 		    }
 		}
 
@@ -1585,6 +1617,7 @@ namespace Shockmaster
 			    {
 			        ClearTreatment();
 			    }
+			    NewDialogBox.Dispose();
 			}
 			else
 			{
@@ -1655,6 +1688,7 @@ namespace Shockmaster
 	                XmlData.Write_Patient_Data(XmlData.XMLSelectedPatientID, true);
 			ClearTreatment();
 		    }		    		    
+		    NewDialogBox.Dispose();
 	        }	
 	    }
             else if(sender == Seq_Next)            
