@@ -1633,19 +1633,19 @@ namespace Shockmaster
 	            switch(Current_Seq_Type)
 		    {
 			case SequenceType.Side:
-			    Side_Selected = true;
-			    Seq_Finished.Visible = Side_Selected;
 
 			    // The side is appended to the treatment name only once. Side_Selected blocks a
 			    // second append here and in the next handler.
-			    if(Current_Side == Side.Right)
+			    if(!Side_Selected && Current_Side == Side.Right)
 			    {
 				XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID).Name = XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID).Name + " - " + XmlData.XMLSelectedStringRow.Right;
 			    }
-			    else if(Current_Side == Side.left)
+			    else if(!Side_Selected && Current_Side == Side.left)
 			    {		
 				XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID).Name = XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID).Name + " - " + XmlData.XMLSelectedStringRow.Left;
 			    }					    
+			    Side_Selected = true;
+			    Seq_Finished.Visible = Side_Selected;
 			break;
 			
 			case SequenceType.Vas:			    
