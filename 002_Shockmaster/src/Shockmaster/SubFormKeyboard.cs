@@ -434,6 +434,9 @@ namespace Shockmaster
                 Graphics TemplateSeqNew = Graphics.FromImage(this.Tab_Seq_New.Image);
                 TemplateSeqNew.DrawImage(Bitmaps.Tab_New, 0, 0);
 
+                TemplateIndication2.Dispose();
+                TemplateApplicator.Dispose();
+                TemplateIndication1.Dispose();
                 TemplateSeqNew.Dispose();
 
             }
@@ -442,26 +445,34 @@ namespace Shockmaster
             Graphics TemplateLeft = Graphics.FromImage(this.PictureKeyboard1.Image);
             TemplateLeft.DrawImage(Bitmaps.Keyboard1, 0, 0);
 
+            TemplateLeft.Dispose();
             TemplateLeft = Graphics.FromImage(this.BackspaceButton.Image);
             TemplateLeft.DrawImage(Bitmaps.BackspaceButton, 0, 0);
             
+            TemplateLeft.Dispose();
             TemplateLeft = Graphics.FromImage(this.ReturnButton.Image);
             TemplateLeft.DrawImage(Bitmaps.ReturnButton, 0, 0);
             
+            TemplateLeft.Dispose();
             TemplateLeft = Graphics.FromImage(this.LeftButton.Image);
             TemplateLeft.DrawImage(Bitmaps.LeftButton, 0, 0);
             
+            TemplateLeft.Dispose();
             TemplateLeft = Graphics.FromImage(this.RightButton.Image);
             TemplateLeft.DrawImage(Bitmaps.RightButton, 0, 0);
             
+            TemplateLeft.Dispose();
             TemplateLeft = Graphics.FromImage(this.SpaceButton.Image);
             TemplateLeft.DrawImage(Bitmaps.SpaceButton, 0, 0);
             
+            TemplateLeft.Dispose();
             TemplateLeft = Graphics.FromImage(this.UpButton.Image);
             TemplateLeft.DrawImage(Bitmaps.UpButton, 0, 0);
             
+            TemplateLeft.Dispose();
             TemplateLeft = Graphics.FromImage(this.DownButton.Image);
             TemplateLeft.DrawImage(Bitmaps.DownButton, 0, 0);
+            TemplateLeft.Dispose();
             
 
             // Rechte Seite der Maske
@@ -520,6 +531,7 @@ namespace Shockmaster
                 Seq1.DrawImage(Bitmaps.Tab_Not_Focused, 0, 0);
                 Seq1.DrawString(XmlData.XMLSelectedStringRow.Seq_txt + " 1", Globals.Font_Size_1, Globals.BrushSeqTabTxt, Left_Margin, 2);
             }
+            Seq1.Dispose();
 
 
             Graphics Seq2 = Graphics.FromImage(Tab_Seq2.Image);
@@ -533,6 +545,7 @@ namespace Shockmaster
                 Seq2.DrawImage(Bitmaps.Tab_Not_Focused, 0, 0);
                 Seq2.DrawString(XmlData.XMLSelectedStringRow.Seq_txt + " 2", Globals.Font_Size_1, Globals.BrushSeqTabTxt, Left_Margin, 2);
             }
+            Seq2.Dispose();
 
 
             Graphics Seq3 = Graphics.FromImage(Tab_Seq3.Image);
@@ -546,6 +559,7 @@ namespace Shockmaster
                 Seq3.DrawImage(Bitmaps.Tab_Not_Focused, 0, 0);
                 Seq3.DrawString(XmlData.XMLSelectedStringRow.Seq_txt + " 3", Globals.Font_Size_1, Globals.BrushSeqTabTxt, Left_Margin, 2);
             }
+            Seq3.Dispose();
 
 
             Graphics Seq4 = Graphics.FromImage(Tab_Seq4.Image);
@@ -559,6 +573,7 @@ namespace Shockmaster
                 Seq4.DrawImage(Bitmaps.Tab_Not_Focused, 0, 0);
                 Seq4.DrawString(XmlData.XMLSelectedStringRow.Seq_txt + " 4", Globals.Font_Size_1, Globals.BrushSeqTabTxt, Left_Margin, 2);
             }
+            Seq4.Dispose();
 
 
             Graphics Seq5 = Graphics.FromImage(Tab_Seq5.Image);
@@ -572,6 +587,7 @@ namespace Shockmaster
                 Seq5.DrawImage(Bitmaps.Tab_Not_Focused, 0, 0);
                 Seq5.DrawString(XmlData.XMLSelectedStringRow.Seq_txt + " 5", Globals.Font_Size_1, Globals.BrushSeqTabTxt, Left_Margin, 2);
             }
+            Seq5.Dispose();
 
             // The "+" tab sits just right of the last visible tab, 117 px per tab. For example, 1
             // sequence puts it at x=190 and 5 sequences at x=658.
@@ -627,6 +643,7 @@ namespace Shockmaster
                     break;
             }
             ApplicatorText.DrawString(AppTxt, Globals.Font_Size_1, Globals.BrushTextTxt, 0, 0);
+            ApplicatorText.Dispose();
             this.ApplicatorType.Refresh();
 			
 
@@ -667,8 +684,18 @@ namespace Shockmaster
                         this.Applicator_Seq[i - 1] = this.Applicator_Seq[i];
                     }
 
+                    // The frequency ceiling follows the applicator of the sequence now selected.
+                    if (this.Applicator_Seq[this.SelectedSequence - 1] == 7)
+                    {
+                        MaxFrequency = ShockwaveModule.Freq_Vactor_Max;
+                    }
+                    else
+                    {
+                        MaxFrequency = ShockwaveModule.Freq_Standard_Max;
+                    }
 
                 }
+                DeleteSeqDialog.Dispose();
             }
         }
         #endregion
@@ -997,6 +1024,7 @@ namespace Shockmaster
                         // Überschrift "Applicator:"
                         this.StrSize = TemplateIndication2.MeasureString(XmlData.XMLSelectedStringRow.Applicator_txt, Globals.Font_Size_1);
                         TemplateIndication2.DrawString(XmlData.XMLSelectedStringRow.Applicator_txt, Globals.Font_Size_1, Globals.BrushTextTxt, 510 - StrSize.Width, 118);
+                        TemplateIndication2.Dispose();
 
 
 
@@ -1399,6 +1427,13 @@ namespace Shockmaster
                 // PRESSE CANCEL
                 if (e.X > 450 && e.X < 580)
                 {
+                    // The placeholder row that the constructor added for a new indication is
+                    // removed again.
+                    if (this.CurrentDataInputType == DataInputType.Indications && this.CurrentAction == Action.New)
+                    {
+                        XmlData.XMLCustomIndications.Indication.FindByID(this.Indication_ID).Delete();
+                        XmlData.XMLCustomIndications.AcceptChanges();
+                    }
                     this.Close();
                     base.Dispose();
                 }
@@ -1450,6 +1485,7 @@ namespace Shockmaster
                     this.Applicator_Seq[SelectedSequence - 1] = 1;
                     ApplicatorText.DrawString(XmlData.XMLSelectedStringRow.Applicator1, Globals.Font_Size_1, Globals.BrushTextTxt, 0, 0);
                 }
+                ApplicatorText.Dispose();
 				
 				// The ceiling is recomputed when the applicator changes. A frequency above the new
 				// ceiling is lowered right away, with the box updated.
