@@ -34,6 +34,7 @@ namespace Shockmaster
 
             G.DrawString(Message1, Globals.Font_Size_1, Globals.BrushTextTxt, 80, 60);
             G.DrawString(Message2, Globals.Font_Size_1, Globals.BrushTextTxt, 80, 80);
+            G.Dispose();
 
         }
 

@@ -75,28 +75,36 @@ namespace Shockmaster
 			graphics.DrawString(XmlData.XMLSelectedStringRow.Area_Leg_Upper, Globals.Font_Size_1, Globals.BrushBodyAreaTxt, 550f, 184f);
 			graphics.DrawString(XmlData.XMLSelectedStringRow.Area_Knee, Globals.Font_Size_1, Globals.BrushBodyAreaTxt, 550f, 262f);
 			graphics.DrawString(XmlData.XMLSelectedStringRow.Area_Leg_Under, Globals.Font_Size_1, Globals.BrushBodyAreaTxt, 550f, 336f);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button0.Image);
 			graphics.DrawImage(Bitmaps.Button0, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button1.Image);
 			graphics.DrawImage(Bitmaps.Button1, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button2.Image);
 			graphics.DrawImage(Bitmaps.Button2, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button3.Image);
 			graphics.DrawImage(Bitmaps.Button3, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button4.Image);
 			graphics.DrawImage(Bitmaps.Button4, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button5.Image);
 			graphics.DrawImage(Bitmaps.Button5, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button6.Image);
 			graphics.DrawImage(Bitmaps.Button6, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button7.Image);
 			graphics.DrawImage(Bitmaps.Button7, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button8.Image);
 			graphics.DrawImage(Bitmaps.Button8, 0, 0);
+			graphics.Dispose();
 			graphics = Graphics.FromImage(Button9.Image);
 			graphics.DrawImage(Bitmaps.Button9, 0, 0);
-			// Only the last Graphics object is disposed here; the ones made earlier in this method
-			// are reassigned without disposal.
 			graphics.Dispose();
 		}
 		private void Mouse_Down(object sender, MouseEventArgs e)

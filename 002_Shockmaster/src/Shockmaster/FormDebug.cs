@@ -378,6 +378,7 @@ namespace Shockmaster
             Process process = new Process();
             process.StartInfo = startInfo;
             process.Start();
+            process.Dispose();
         }
 
         /// <summary>

@@ -66,6 +66,7 @@ namespace Shockmaster
 			base.DrawMenuItems(LoadOnly);
 			Graphics g = Graphics.FromImage(Template_List.Image);
 			g.DrawString(XmlData.XMLSelectedStringRow.Indications_txt, Globals.Font_Size_3_Bold, Globals.BrushFormTitleTxt, 19, 7);
+			g.Dispose();
 		}
 
 		public override void DrawList()
@@ -193,8 +194,8 @@ namespace Shockmaster
 					XmlData.Delete_Archived_Indication(XmlData.XMLArchivedIndications.Indication[Arch_SelItemIndex].ID);
 					Arch_SelItemIndex=-1;
 					UpdateArchiveList();
-					FormDialogBox.Dispose();
 				}
+				FormDialogBox.Dispose();
 			}
 			if ((sender==Switch1_Disable))
 			{
@@ -256,6 +257,7 @@ namespace Shockmaster
 					int TempID=XmlData.XMLMergedIndicationsViewList.Indication[SelItemIndex].ID;
 					if (FormDialogBox.ShowDialog() == DialogResult.Yes)
 					{
+						FormDialogBox.Dispose();
 						FormDialogBox = new DialogBox(true,false,XmlData.XMLSelectedStringRow.Archive_txt,XmlData.XMLSelectedStringRow.Archive_Ind_txt,XmlData.XMLMergedIndicationsViewList.Indication[SelItemIndex].Name,true,false);
 						if (FormDialogBox.ShowDialog() == DialogResult.Yes)
 						{
@@ -264,8 +266,8 @@ namespace Shockmaster
 						}
 						XmlData.Delete_Custom_Indication(XmlData.XMLMergedIndicationsViewList.Indication[SelItemIndex].ID);
 						UpdateList(-1);
-						FormDialogBox.Dispose();
 					}
+					FormDialogBox.Dispose();
 				}
 			}
 		}

@@ -66,6 +66,19 @@ namespace Shockmaster
         /// </summary>
         public static void SetFontType()
         {
+            // No control keeps these fonts and each draw reads them from here, so the ones made by
+            // an earlier call are released before they are replaced. Font_Size_4 is released where
+            // it is replaced below, as language 14 makes it twice.
+            if (Font_Size_0 != null)
+            {
+                Font_Size_0.Dispose();
+                Font_Size_1.Dispose();
+                Font_Size_1_Bold.Dispose();
+                Font_Size_2.Dispose();
+                Font_Size_3.Dispose();
+                Font_Size_3_Bold.Dispose();
+                FontListChineseTxt.Dispose();
+            }
             // Language 14 uses simsun point-size fonts built directly. The other languages build
             // fonts from LOGFONT pixel heights through CreateFontIndirect.
             if (XmlData.XMLParameters.Params[0].LanguageID == 14)
@@ -177,6 +190,10 @@ namespace Shockmaster
             lf_Size_4.lfHeight = 65;
             lf_Size_4.lfQuality = 5;
             IntPtr font_ptr6 = Program.CreateFontIndirect(lf_Size_4);
+            if (Font_Size_4 != null)
+            {
+                Font_Size_4.Dispose();
+            }
             Font_Size_4 = Font.FromHfont(font_ptr6);
 
 
@@ -465,12 +482,12 @@ namespace Shockmaster
             SizeF Str;
             bool Truncated = false;
 
-            // Repeats until the measured width fits. The suffix is added after the loop, so the
-            // kept text is sized against Available_Space minus the suffix width, not the full
-            // space.
+            // Repeats until the measured width fits. Once s has been cut it is measured together
+            // with the "..." suffix that is added after the loop, so the returned text fits
+            // Available_Space (unless the space is narrower than "..." alone).
             do
             {
-                Str = e.MeasureString(s, f);
+                Str = e.MeasureString(Truncated && s.Length > 0 ? s + "..." : s, f);
                 if (Str.Width > Available_Space)
                 {
                     // Cuts s in proportion to how far it overshoots, leaving room for the "..."

@@ -54,8 +54,10 @@ namespace Shockmaster
             ButtonPrevious.Image = new Bitmap(ButtonPrevious.Width, ButtonPrevious.Height);
             Graphics gr = Graphics.FromImage(ButtonNext.Image);
             gr.DrawImage(Bitmaps.Button_Next_Green, 0, 0);
+            gr.Dispose();
             gr = Graphics.FromImage(ButtonPrevious.Image);
             gr.DrawImage(Bitmaps.Button_Previous_Green, 0, 0);
+            gr.Dispose();
 
             // Language 14 uses the simsun font and every other language uses Arial, so text
             // renders in the glyphs that language needs.
@@ -118,7 +120,6 @@ namespace Shockmaster
                     InfoTextbox.Visible = false;
                     //..and draw the form
                     DrawFormElements(true);
-                    gr.Dispose();
 
                     break;
 
@@ -148,7 +149,9 @@ namespace Shockmaster
             switch (FormHelp.Current_Screen)
             {
                 case FormHelp.ScreenType.Treatment_Info:
-                    gr.FillRectangle(new SolidBrush(Color.FromArgb(202, 213, 134)), 42, 59, 712, 295);
+                    SolidBrush brush = new SolidBrush(Color.FromArgb(202, 213, 134));
+                    gr.FillRectangle(brush, 42, 59, 712, 295);
+                    brush.Dispose();
                     switch (selected_ID)
                     {
                         //here we display the applicator information...
@@ -233,6 +236,7 @@ namespace Shockmaster
                     //finally paint the distinct muscle picture
                     if (DrawMuscle)
                     {
+                        gr.Dispose();
                         gr = Graphics.FromImage(MusclePicture.Image);
                         gr.DrawImage(Bitmaps.LoadPictureFromDisk(Globals.AnatomicalDir + XmlData.XMLAnatomical.Explanation.FindByID(selected_ID).PicPath, true), 0, 0);
                     }

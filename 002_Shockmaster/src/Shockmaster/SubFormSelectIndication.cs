@@ -273,7 +273,10 @@ namespace Shockmaster
 				if(NewString != TxtItem)
 				{
 					Comment.Width = (int)g.MeasureString(TxtItem, Globals.Font_Size_1).Width + 10;
+					Image OldImage = Comment.Image;
 					Comment.Image = new Bitmap(Comment.Width, Comment.Height);
+					OldImage.Dispose();
+					g.Dispose();
 					g = Graphics.FromImage(Comment.Image);
 					g.Clear(Color.LightGray);
 					g.DrawString(TxtItem, Globals.Font_Size_1, Globals.BrushListGreyTxt, 4, 4);
