@@ -117,6 +117,7 @@ namespace Shockmaster
                     if (RS232Port.BytesToRead > RS232BufferSize)
                     {
                         RS232Port.DiscardInBuffer();
+                        Globals.CurrentRXMessageLength = 0;
                     }
                     else
                     {

@@ -172,25 +172,31 @@ namespace Shockmaster
 		{
 			Graphics g = Graphics.FromImage(PicList1.Image);
 			// Clearing to the list background colour erases rows that the next draw will not
-			// cover. The same Graphics variable is reused for all seven, and only the last one is
-			// disposed.
+			// cover. The same Graphics variable is reused for all seven, each one disposed before
+			// the next.
 			g.Clear(Color.FromArgb(241, 238, 233));
 			PicList1.Refresh();
+			g.Dispose();
 			g = Graphics.FromImage(PicList2.Image);
 			g.Clear(Color.FromArgb(241, 238, 233));
 			PicList2.Refresh();
+			g.Dispose();
 			g = Graphics.FromImage(PicList3.Image);
 			g.Clear(Color.FromArgb(241, 238, 233));
 			PicList3.Refresh();
+			g.Dispose();
 			g = Graphics.FromImage(PicList4.Image);
 			g.Clear(Color.FromArgb(241, 238, 233));
 			PicList4.Refresh();
+			g.Dispose();
 			g = Graphics.FromImage(PicList5.Image);
 			g.Clear(Color.FromArgb(241, 238, 233));
 			PicList5.Refresh();
+			g.Dispose();
 			g = Graphics.FromImage(PicList6.Image);
 			g.Clear(Color.FromArgb(241, 238, 233));
 			PicList6.Refresh();
+			g.Dispose();
 			g = Graphics.FromImage(PicList7.Image);
 			g.Clear(Color.FromArgb(241, 238, 233));
 			PicList7.Refresh();

@@ -97,10 +97,13 @@ namespace Shockmaster
 
             Graphics graphics = Graphics.FromImage(ButtonLarge1.Image);
             graphics.DrawImage(Bitmaps.Button_Large, 0, 0);
+            graphics.Dispose();
             graphics = Graphics.FromImage(ButtonLarge2.Image);
             graphics.DrawImage(Bitmaps.Button_Large, 0, 0);
+            graphics.Dispose();
             graphics = Graphics.FromImage(SliderRight.Image);
             graphics.DrawImage(Bitmaps.Settings_Slider, 0, 0);
+            graphics.Dispose();
             graphics = Graphics.FromImage(ScrollButton.Image);
             graphics.DrawImage(Bitmaps.Button_Slider, 0, 0);
             graphics.Dispose();
@@ -291,8 +294,10 @@ namespace Shockmaster
 
             Graphics graphics = Graphics.FromImage(PicSettingsLanguage1.Image);
             graphics.DrawImage(Bitmaps.Import1, 0, 0);
+            graphics.Dispose();
             graphics = Graphics.FromImage(PicSettingsLanguage2.Image);
             graphics.DrawImage(Bitmaps.Import2, 0, 0);
+            graphics.Dispose();
             graphics = Graphics.FromImage(PicSettingsLanguage5.Image);
             graphics.DrawImage(Bitmaps.Export, 0, 0);
             graphics.Dispose();
@@ -722,6 +727,7 @@ namespace Shockmaster
 
                     graphics = Graphics.FromImage(PicSettingsLanguage1.Image);
                     graphics.Clear(Color.FromArgb(241, 238, 233));
+                    graphics.Dispose();
                     graphics = Graphics.FromImage(PicSettingsLanguage2.Image);
                     graphics.Clear(Color.FromArgb(241, 238, 233));
                     PicSettingsLanguage1.Refresh();
@@ -735,6 +741,7 @@ namespace Shockmaster
                     Import_Archived_Patients();
 
                     Refresh();
+                    graphics.Dispose();
                     graphics = Graphics.FromImage(PicSettingsLanguage3.Image);
                     // Fail when the card is missing or a patient file of it could not be imported.
                     if (Directory.Exists(@"\Hard Disk\") && !ImportFailed)
@@ -751,9 +758,11 @@ namespace Shockmaster
 
                     ImportProgress.Visible = false;
 
+                    graphics.Dispose();
                     graphics = Graphics.FromImage(PicSettingsLanguage1.Image);
                     graphics.DrawImage(Bitmaps.Import1, 0, 0);
                     PicSettingsLanguage1.Refresh();
+                    graphics.Dispose();
                     graphics = Graphics.FromImage(PicSettingsLanguage2.Image);
                     graphics.DrawImage(Bitmaps.Import2, 0, 0);
                     PicSettingsLanguage2.Refresh();
@@ -886,6 +895,7 @@ namespace Shockmaster
 
                     if (Directory.Exists("\\Hard Disk\\") && Directory.Exists(Globals.PatientsDir))
                     {
+                        graphics.Dispose();
                         graphics = Graphics.FromImage(PicSettingsLanguage5.Image);
                         graphics.Clear(Color.FromArgb(241, 238, 233));
                         PicSettingsLanguage5.Refresh();
@@ -927,6 +937,7 @@ namespace Shockmaster
                     //Archiv verzeichnis
                     if (Directory.Exists("\\Hard Disk\\") && Directory.Exists(Globals.PatientsArchiveDir))
                     {
+                        graphics.Dispose();
                         graphics = Graphics.FromImage(PicSettingsLanguage5.Image);
                         graphics.Clear(Color.FromArgb(241, 238, 233));
                         PicSettingsLanguage5.Refresh();
@@ -960,20 +971,25 @@ namespace Shockmaster
 
                     if (Directory.Exists("\\Hard Disk\\") && !ExportFailed)
                     {
+                        graphics.Dispose();
                         graphics = Graphics.FromImage(PicSettingsLanguage6.Image);
                         graphics.DrawImage(Bitmaps.Pass_Export1, 0, 0);
+                        graphics.Dispose();
                         graphics = Graphics.FromImage(PicSettingsLanguage7.Image);
                         graphics.DrawImage(Bitmaps.Pass_Export2, 0, 0);
                     }
                     else
                     {
+                        graphics.Dispose();
                         graphics = Graphics.FromImage(PicSettingsLanguage6.Image);
                         graphics.DrawImage(Bitmaps.Fail_Export1, 0, 0);
+                        graphics.Dispose();
                         graphics = Graphics.FromImage(PicSettingsLanguage7.Image);
                         graphics.DrawImage(Bitmaps.Fail_Export2, 0, 0);
                     }
                     ExportProgress.Visible = false;
 
+                    graphics.Dispose();
                     graphics = Graphics.FromImage(PicSettingsLanguage5.Image);
                     graphics.DrawImage(Bitmaps.Export, 0, 0);
                     PicSettingsLanguage5.Refresh();

@@ -71,6 +71,7 @@ namespace Shockmaster
             Graphics g = Graphics.FromImage(ButtonNext.Image);
             g.DrawImage(Bitmaps.Button_Next_Green, 0, 0);
 
+            g.Dispose();
             g = Graphics.FromImage(ButtonPrevious.Image);
             g.DrawImage(Bitmaps.Button_Previous_Green, 0, 0);
 
@@ -128,7 +129,9 @@ namespace Shockmaster
 
             if (selected_ID < 100)
             {
-                g.FillRectangle(new SolidBrush(Color.FromArgb(202, 213, 134)), 39, 61, 500, 295);
+                SolidBrush Background = new SolidBrush(Color.FromArgb(202, 213, 134));
+                g.FillRectangle(Background, 39, 61, 500, 295);
+                Background.Dispose();
 
                 g.DrawString(XmlData.XMLSelectedStringRow.Seq_txt + " " + (Seq_Number + 1).ToString() + ": " + XmlData.XMLMergedIndications.Indication.FindByID(selected_ID).GetSequenceRows()[Seq_Number].Name, Globals.Font_Size_1_Bold, Globals.BrushTextTxt, 50, 68);
                 Indication_Info.Text = XmlData.XMLMergedIndications.Indication.FindByID(this.selected_ID).GetSequenceRows()[Seq_Number].Info;
@@ -136,7 +139,9 @@ namespace Shockmaster
                 // character.
                 Indication_Info.Select(Indication_Info.Text.Length, 0);
                 
-                g.DrawLine(new Pen(Color.FromArgb(90, 104, 80)), 50, 255, 530, 255);
+                Pen Line = new Pen(Color.FromArgb(90, 104, 80));
+                g.DrawLine(Line, 50, 255, 530, 255);
+                Line.Dispose();
                 g.DrawString(XmlData.XMLSelectedStringRow.Pressure_txt + ":", Globals.Font_Size_1_Bold, Globals.BrushTextTxt, 115, 260);
                 // Settings are stored in tenths. For example, a pressure of 35 shows as "3.5 bar",
                 // and 30 shows as "3" because "0.#" drops a trailing zero.
@@ -155,7 +160,9 @@ namespace Shockmaster
             else
             {
                 // User-defined pages use the full 719 px width, so Next moves to the right edge.
-                g.FillRectangle(new SolidBrush(Color.FromArgb(202, 213, 134)), 39, 61, 719, 295);
+                SolidBrush Background = new SolidBrush(Color.FromArgb(202, 213, 134));
+                g.FillRectangle(Background, 39, 61, 719, 295);
+                Background.Dispose();
                 ButtonNext.Location = new Point(702, 301);
 
                 Indication_Info.Width = 660;
@@ -247,6 +254,7 @@ namespace Shockmaster
             Graphics g = Graphics.FromImage(SeqPicture.Image);
             g.DrawImage(Bitmaps.LoadPictureFromDisk(Globals.FixedIndicationsDir + XmlData.XMLMergedIndications.Indication.FindByID(this.selected_ID).GetSequenceRows()[Seq_Number].GetTreatmentPicRows()[CurrentTreatmentPicture].TreatmentPicPath, true), destRect, sourceRect, gu);
 
+            g.Dispose();
             g = Graphics.FromImage(SeqPictureNr.Image);
             g.Clear(Color.FromArgb(241, 238, 233));
 
@@ -295,6 +303,7 @@ namespace Shockmaster
             // "3_Grey.jpg".
             g.DrawImage(Bitmaps.LoadPictureFromDisk(Globals.ApplicatorsDir + Applicator + "_Grey.jpg", true), 0, 0);
 
+            g.Dispose();
             g = Graphics.FromImage(AppPictureNr.Image);
             g.Clear(Color.FromArgb(241, 238, 233));
 

@@ -70,14 +70,19 @@ namespace Shockmaster
             //Hintergrund der Treatments-List auf Grün setzen
             Graphics graphics = Graphics.FromImage(PicInd1.Image);
             graphics.Clear(Color.FromArgb(202, 213, 134));
+            graphics.Dispose();
             graphics = Graphics.FromImage(PicInd2.Image);
             graphics.Clear(Color.FromArgb(202, 213, 134));
+            graphics.Dispose();
             graphics = Graphics.FromImage(PicInd3.Image);
             graphics.Clear(Color.FromArgb(202, 213, 134));
+            graphics.Dispose();
             graphics = Graphics.FromImage(PicInd4.Image);
             graphics.Clear(Color.FromArgb(202, 213, 134));
+            graphics.Dispose();
             graphics = Graphics.FromImage(PicInd5.Image);
             graphics.Clear(Color.FromArgb(202, 213, 134));
+            graphics.Dispose();
             graphics = Graphics.FromImage(PicInd6.Image);
             graphics.Clear(Color.FromArgb(202, 213, 134));
 
@@ -107,12 +112,15 @@ namespace Shockmaster
             graphics.DrawImage(Bitmaps.Template_Info, 0, 0);
             graphics.DrawString(XmlData.XMLPatientTreatmentFormData.Patient[0].First_Name + " " + XmlData.XMLPatientTreatmentFormData.Patient[0].Last_Name, Globals.Font_Size_1, Globals.BrushTitleTxt, 50, 16);
 
+            graphics.Dispose();
             graphics = Graphics.FromImage(OK_Cancel.Image);
             graphics.DrawImage(Bitmaps.OK_Cancel, 0, 0);
             
+            graphics.Dispose();
             graphics = Graphics.FromImage(Slider.Image);
             graphics.DrawImage(Bitmaps.Slider_Grey, 0, 0);
 
+            graphics.Dispose();
             graphics = Graphics.FromImage(ScrollButton.Image);
             graphics.DrawImage(Bitmaps.Button_Slider, 0, 0);
 
@@ -280,7 +288,9 @@ namespace Shockmaster
                     // The popup is sized to the full text measured in Font_Size_1, plus 10 px of
                     // padding.
                     Comment.Width = (Int32)graphics.MeasureString(TxtItem, Globals.Font_Size_1).Width + 10;
+                    if (Comment.Image != null) Comment.Image.Dispose();
                     Comment.Image = new Bitmap(Comment.Width, Comment.Height);
+                    graphics.Dispose();
                     graphics = Graphics.FromImage(Comment.Image);
                     graphics.Clear(Color.LightGray);
                     graphics.DrawString(TxtItem, Globals.Font_Size_1, Globals.BrushListGreyTxt, 4, 4);
