@@ -34,7 +34,7 @@ namespace Updater.Tests
                     }
                 };
                 closer.Start();
-                typeof(Form1).GetMethod("timer1_Tick", Private).Invoke(form, new object[] { null, EventArgs.Empty });
+                typeof(Form1).GetMethod("StartupTimer_Tick", Private).Invoke(form, new object[] { null, EventArgs.Empty });
                 return form.Controls["Label"].Text;
             }
         }

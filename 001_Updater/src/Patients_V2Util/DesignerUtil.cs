@@ -13,11 +13,11 @@ namespace Patients_V2Util
         public static bool IsDesignTime()
         {
             // typeof(int).Assembly is the core runtime library, not the entry assembly.
-            Assembly entryAssembly = typeof(int).Assembly;
+            Assembly coreAssembly = typeof(int).Assembly;
 
             // FullName ends with the public key token, so the upper-cased name must end with this
             // exact token; any other token returns false.
-            if (entryAssembly != null && entryAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
             {
                 return true;
             }
@@ -31,9 +31,9 @@ namespace Patients_V2Util
         /// </summary>
         public static bool IsRunTime()
         {
-            Assembly entryAssembly = typeof(int).Assembly;
+            Assembly coreAssembly = typeof(int).Assembly;
             // A different token from IsDesignTime, so both methods may return false.
-            if (entryAssembly != null && entryAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
             {
                 return true;
             }

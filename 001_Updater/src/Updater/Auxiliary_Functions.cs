@@ -395,7 +395,7 @@ namespace Updater
                                 // Version 1 has no device counter, so the new one is the sum of
                                 // the three total counters. Example: totals 100, 250 and 30 give
                                 // 380. The last two arguments are fixed values for the new row.
-                                Params_NEW.Params.AddParamsRow(Params_OLD.Params[0].LanguageID, Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter1), Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter2), Convert.ToInt32(Params_OLD.Params[0].VActorCounter), (Int32)(Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter1Total) + Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter2Total) + Convert.ToInt32(Params_OLD.Params[0].VActorCounterTotal)), 5,4);
+                                Params_NEW.Params.AddParamsRow(Params_OLD.Params[0].LanguageID, Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter1), Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter2), Convert.ToInt32(Params_OLD.Params[0].VActorCounter), Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter1Total) + Convert.ToInt32(Params_OLD.Params[0].HandpieceCounter2Total) + Convert.ToInt32(Params_OLD.Params[0].VActorCounterTotal), 5,4);
                                 Params_NEW.WriteXml(USBPath + "\\Backup\\Params.xml");
                             }
                             catch { }
@@ -491,7 +491,7 @@ namespace Updater
                                     // Each old preset becomes one preset with a single sequence.
                                     // Only pressure, shocks and frequency of phase 1 are kept, and
                                     // fixed values fill in the rest.
-                                    Indic.Indication.AddIndicationRow(((String)Ind["Name"]), "", ((String)Ind["Remarks"]), 3, false, (short)5).ID = IDCounter;
+                                    Indic.Indication.AddIndicationRow(((String)Ind["Name"]), "", ((String)Ind["Remarks"]), 3, false, 5).ID = IDCounter;
                                     // Indic.Indication[0] is the row just added, because the
                                     // dataset is cleared after every preset.
                                     Indic.Sequence.AddSequenceRow(Indic.Indication[0], "Seq. 1", "", 1, 0, 0, 0, 0, Convert.ToInt16(Ind["PressurePh1"]), Convert.ToInt16(Ind["ShocksPh1"]), Convert.ToInt16(Ind["FrequencyPh1"]), 50, 9999, 35).ID = SequenceIDCounter;
@@ -522,7 +522,7 @@ namespace Updater
                                 // 2.
                                 foreach (DataRow Ind in Indication_Data.Tables["Indication"].Rows)
                                 {
-                                    Indic.Indication.AddIndicationRow(((String)Ind["Name"]), "", ((String)Ind["Remarks"]), 3, false, (short)5).ID = IDCounter;
+                                    Indic.Indication.AddIndicationRow(((String)Ind["Name"]), "", ((String)Ind["Remarks"]), 3, false, 5).ID = IDCounter;
                                     Indic.Sequence.AddSequenceRow(Indic.Indication[0], "Seq. 1", "", 1, 0, 0, 0, 0, Convert.ToInt16(Ind["PressurePh1"]), Convert.ToInt16(Ind["ShocksPh1"]), Convert.ToInt16(Ind["FrequencyPh1"]), 50, 9999, 35).ID = SequenceIDCounter;
                                     SequenceIDCounter++;
                                     Indic.AcceptChanges();
@@ -558,7 +558,7 @@ namespace Updater
                                 // its own file under the running IDCounter.
                                 foreach (Indications_V4.IndicationRow Indication in Indic_OLD.Indication)
                                 {
-                                    Indic_NEW.Indication.AddIndicationRow(Indication.Name, Indication.MusclePicPath, Indication.Remarks, 3, false, (short)5).ID = IDCounter;                                    
+                                    Indic_NEW.Indication.AddIndicationRow(Indication.Name, Indication.MusclePicPath, Indication.Remarks, 3, false, 5).ID = IDCounter;                                    
                                     // SequenceCounter indexes both the old sequence rows and
                                     // Indic_NEW.Sequence. This relies on the new dataset being
                                     // cleared for each preset, so its sequences match the old ones
@@ -655,7 +655,6 @@ namespace Updater
                 // version found there is not backed up.
                 if (GetPatientsVersion(Patients_File) == 1)
                 {
-                    try
                     {
                         Datafiles.Patients.Patients_V1 Patient_OLD = new Datafiles.Patients.Patients_V1();
                         Datafiles.Patients.Patients Patient_NEW = new Datafiles.Patients.Patients();
@@ -686,7 +685,6 @@ namespace Updater
                             PatientIDCounter ++;
                         }                                
                     }
-                    catch { throw; }
                 }
             }
             else if (MultipleFiles)
@@ -698,7 +696,7 @@ namespace Updater
                     switch (GetPatientsVersion(file)) // Look for correct version
                     {
                         case 2:             // VERSION 2
-                                try         // Convert to VERSION 4
+                                // Convert to VERSION 4
                                 {
                                     Datafiles.Patients.Patients_V2 Patient_OLD = new Datafiles.Patients.Patients_V2();
                                     Datafiles.Patients.Patients Patient_NEW = new  Datafiles.Patients.Patients();
@@ -721,12 +719,11 @@ namespace Updater
                                         PatientIDCounter++;
                                     }     
                                 }
-                                catch { throw; }
                         break;
 
                         case 3:  // VERSION 3
                         {
-                                try // Convert to VERSION 4
+                                // Convert to VERSION 4
                                 {
                                     Datafiles.Patients.Patients_V3 Patient_OLD = new Datafiles.Patients.Patients_V3();
                                     Datafiles.Patients.Patients Patient_NEW = new Datafiles.Patients.Patients();
@@ -765,7 +762,6 @@ namespace Updater
                                         PatientIDCounter++;
                                     }                             
                                 }
-                                catch { throw; }
                         }
                         break;
 
@@ -821,7 +817,6 @@ namespace Updater
             {
                 if (GetPatientsVersion(Patients_File) == 1)
                 {
-                    try
                     {
                         Datafiles.Patients.Patients_V1 Patient_OLD = new Datafiles.Patients.Patients_V1();
                         Datafiles.Patients.Patients Patient_NEW = new Datafiles.Patients.Patients();
@@ -846,7 +841,6 @@ namespace Updater
                             PatientIDCounter++;
                         }
                     }
-                    catch { throw; }
                 }
             }
             else if (MultipleFiles)
@@ -856,7 +850,7 @@ namespace Updater
                     switch (GetPatientsVersion(file)) // Look for correct version
                     {
                         case 2:             // VERSION 2
-                            try         // Convert to VERSION 4
+                            // Convert to VERSION 4
                             {
                                 Datafiles.Patients.Patients_V2 Patient_OLD = new Datafiles.Patients.Patients_V2();
                                 Datafiles.Patients.Patients Patient_NEW = new Datafiles.Patients.Patients();
@@ -879,12 +873,11 @@ namespace Updater
                                     PatientIDCounter++;
                                 }
                             }
-                            catch { throw; }
                             break;
 
                         case 3:  // VERSION 3
                             {
-                                try // Convert to VERSION 4
+                                // Convert to VERSION 4
                                 {
                                     Datafiles.Patients.Patients_V3 Patient_OLD = new Datafiles.Patients.Patients_V3();
                                     Datafiles.Patients.Patients Patient_NEW = new Datafiles.Patients.Patients();
@@ -916,7 +909,6 @@ namespace Updater
                                         PatientIDCounter++;
                                     }
                                 }
-                                catch { throw; }
                             }
                             break;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using Updater;
 
 namespace Updater
 {
@@ -33,7 +32,7 @@ namespace Updater
 	
 		}
 
-		private void timer1_Tick(object sender, System.EventArgs e)
+		private void StartupTimer_Tick(object sender, System.EventArgs e)
 		{
 			StartupTimer.Enabled=false;
 
@@ -190,7 +189,7 @@ namespace Updater
 			// StartupTimer
 			// 
 			this.StartupTimer.Interval = 1000;
-			this.StartupTimer.Tick += new System.EventHandler(this.timer1_Tick);
+			this.StartupTimer.Tick += new System.EventHandler(this.StartupTimer_Tick);
 			// 
 			// Background
 			// 
