@@ -7,10 +7,10 @@ namespace LanguageStringsUtil
     {
         public static Boolean IsDesignTime()
         {
-            // Despite the variable name, this is the core library that defines int, not the entry
-            // assembly, so the result depends only on which runtime is loaded.
-            Assembly entryAssembly = typeof(int).Assembly;
-            if (entryAssembly != null && entryAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
+            // This is the core library that defines int, not the entry assembly, so the result
+            // depends only on which runtime is loaded.
+            Assembly coreAssembly = typeof(int).Assembly;
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
             {
                 return true;
             }
@@ -19,10 +19,10 @@ namespace LanguageStringsUtil
 
         public static Boolean IsRunTime()
         {
-            Assembly entryAssembly = typeof(int).Assembly;
+            Assembly coreAssembly = typeof(int).Assembly;
             // FullName ends with the public key token, and ToUpper makes the hex match regardless
             // of case.
-            if (entryAssembly != null && entryAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
             {
                 return true;
             }

@@ -7,12 +7,12 @@ namespace Patients_V2Util
     {
         public static Boolean IsDesignTime()
         {
-            // Despite the variable name, this is the core library that defines int, not the entry
-            // assembly, so the result depends only on which runtime is loaded.
-            Assembly entryAssembly = typeof(int).Assembly;
+            // This is the core library that defines int, not the entry assembly, so the result
+            // depends only on which runtime is loaded.
+            Assembly coreAssembly = typeof(int).Assembly;
             // FullName ends with the public key token, and ToUpper makes the hex match regardless
             // of case.
-            if (entryAssembly != null && entryAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
             {
                 return true;
             }
@@ -21,8 +21,8 @@ namespace Patients_V2Util
 
         public static Boolean IsRunTime()
         {
-            Assembly entryAssembly = typeof(int).Assembly;
-            if (entryAssembly != null && entryAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
+            Assembly coreAssembly = typeof(int).Assembly;
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
             {
                 return true;
             }

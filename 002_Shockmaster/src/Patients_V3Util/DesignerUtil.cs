@@ -13,10 +13,10 @@ namespace Patients_V3Util
         {
             // typeof(int) resolves to the core runtime library, so the result depends on which
             // edition of it is loaded.
-            Assembly ThisAssembly = typeof(int).Assembly;
+            Assembly coreAssembly = typeof(int).Assembly;
             // ToUpper makes the token match case-insensitive. A library matching neither token
             // makes both methods return false.
-            if (ThisAssembly != null && ThisAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("B77A5C561934E089"))
             {
                 return true;
             }
@@ -25,8 +25,8 @@ namespace Patients_V3Util
 
         public static bool IsRunTime()
         {
-            Assembly ThisAssembly = typeof(int).Assembly;
-            if (ThisAssembly != null && ThisAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
+            Assembly coreAssembly = typeof(int).Assembly;
+            if (coreAssembly != null && coreAssembly.FullName.ToUpper().EndsWith("969DB8053D3322AC"))
             {
                 return true;
             }

@@ -21,19 +21,19 @@ namespace Shockmaster
         public static bool BitmapLoadfailed = false;
         public static Bitmap LoadPictureFromDisk(string Path, bool DataFile)
         {
-          Bitmap Bitmaps;
+          Bitmap bitmap;
           try
           {
             if (DataFile)
-               Bitmaps = new Bitmap(Path);
-            else Bitmaps = new Bitmap(Globals.BitmapsDir + Path);
+               bitmap = new Bitmap(Path);
+            else bitmap = new Bitmap(Globals.BitmapsDir + Path);
           }
           catch (Exception)
           {
-            Bitmaps = new Bitmap(1,1);
+            bitmap = new Bitmap(1,1);
             BitmapLoadfailed = true;
           }
-          return Bitmaps;
+          return bitmap;
         }
 
         //

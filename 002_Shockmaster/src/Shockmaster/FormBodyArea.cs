@@ -137,24 +137,24 @@ namespace Shockmaster
 				Button2.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Hand;
-				SubFormSelectIndication subFormSelectIndication2 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication2.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			if (e.X > 90 && e.X < 160 && e.Y > 225 && e.Y < 290)
 			{
 				Button3.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Ankle;
-				SubFormSelectIndication subFormSelectIndication3 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication3.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			if (e.X > 90 && e.X < 160 && e.Y > 300 && e.Y < 370)
 			{
 				Button4.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Foot;
-				SubFormSelectIndication subFormSelectIndication4 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication4.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			// The right column uses x 675..745, matching Button5..Button9 at x 674 with width 78;
 			// moving those boxes means editing these bounds too.
@@ -163,40 +163,40 @@ namespace Shockmaster
 				Button5.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Shoulder;
-				SubFormSelectIndication subFormSelectIndication5 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication5.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			if (e.X > 675 && e.X < 745 && e.Y > 100 && e.Y < 170)
 			{
 				Button6.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Hip;
-				SubFormSelectIndication subFormSelectIndication6 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication6.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			if (e.X > 675 && e.X < 745 && e.Y > 175 && e.Y < 245)
 			{
 				Button7.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Leg_Upper;
-				SubFormSelectIndication subFormSelectIndication7 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication7.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			if (e.X > 675 && e.X < 745 && e.Y > 250 && e.Y < 320)
 			{
 				Button8.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Knee;
-				SubFormSelectIndication subFormSelectIndication8 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication8.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			if (e.X > 675 && e.X < 745 && e.Y > 325 && e.Y < 395)
 			{
 				Button9.Visible = true;
 				Refresh();
 				SelectedBodyArea = FormBodyArea.BodyAreas.Leg_Under;
-				SubFormSelectIndication subFormSelectIndication9 = new SubFormSelectIndication(this, FormMain);
-				subFormSelectIndication9.Show();
+				SubFormSelectIndication subFormSelectIndication = new SubFormSelectIndication(this, FormMain);
+				subFormSelectIndication.Show();
 			}
 			// The home zone (y 360..430, x 10..76) overlaps no body-area zone, and it is ignored
 			// in load-only mode, where the home art is painted over.

@@ -351,9 +351,8 @@ namespace Shockmaster
 		{
 			if(Current_Screen == ScreenType.Medical_Info)
 			{
-				// Scrolling down stops when the last item sits in the seventh row. This uses the
-				// literal 7, which must stay equal to TotalVisibleItems.
-				if(Scroll_Down && I_ScrollIndex < (I_TotalListItems - 7))
+				// Scrolling down stops when the last item sits in the seventh row.
+				if(Scroll_Down && I_ScrollIndex < (I_TotalListItems - TotalVisibleItems))
 				{
 					I_ScrollIndex++;
                     DrawMedicalList();
@@ -387,23 +386,22 @@ namespace Shockmaster
 		private void Move_Slider_Button()
 		{
 			//Calc new Slider Ball position
-			int buf;
-			Point location = Control.MousePosition;
+			int PosY;
 			// Screen Y minus the form's top gives the form-relative Y, and subtracting half the
 			// slider height centres the slider on the finger instead of hanging it from its top
 			// edge.
-			buf = location.Y - this.Location.Y - ScrollButton.Height / 2;
-			if(buf > Scroll_Button_Y_Max)
+			PosY = Control.MousePosition.Y - this.Location.Y - ScrollButton.Height / 2;
+			if(PosY > Scroll_Button_Y_Max)
 			{
 				ScrollButton.Top = Scroll_Button_Y_Max;
 			}
-			else if(buf < Scroll_Button_Y_Min)
+			else if(PosY < Scroll_Button_Y_Min)
 			{
 				ScrollButton.Top = Scroll_Button_Y_Min;
 			}
-			else if(Math.Abs(ScrollButton.Top - buf) > 4)
+			else if(Math.Abs(ScrollButton.Top - PosY) > 4)
 			{
-				ScrollButton.Top = buf;
+				ScrollButton.Top = PosY;
 			}
 			//Calc Scrollindex
 			I_ScrollIndex = (ScrollButton.Top - Scroll_Button_Y_Min) * ( I_TotalListItems - TotalVisibleItems) / 227;
@@ -455,7 +453,7 @@ namespace Shockmaster
 									Scroll_Down = true;
 									Scroll_List();
 								}
-                                else if (I_TotalListItems > 7)
+                                else if (I_TotalListItems > TotalVisibleItems)
 								{
 									Move_Slider_Button();
 								}

@@ -172,10 +172,10 @@ namespace Shockmaster
 			}
 			if ((sender==Move_Left) && (Arch_SelItemIndex!=-1))
 			{
-				int NewSelItemIndex=XmlData.Restore_Indication(XmlData.XMLArchivedIndications.Indication[Arch_SelItemIndex].ID);
+				int NewID=XmlData.Restore_Indication(XmlData.XMLArchivedIndications.Indication[Arch_SelItemIndex].ID);
 				Arch_SelItemIndex=-1;
 				UpdateArchiveList();
-				UpdateList(NewSelItemIndex);
+				UpdateList(NewID);
 				Move_Left.Visible=false;
 				Move_Right.Visible=true;
 			}		

@@ -90,9 +90,9 @@ namespace Shockmaster
             Switch_Disable = new PictureBox[] { Switch1_Disable, Switch2_Disable, Switch3_Disable, Switch4_Disable };
 
             // Every picture box gets a bitmap of its own size; all drawing goes into these images.
-            foreach (Control Item in new Control[] { Template_List, ScrollButton, Template_Search, Template_Archive, Move_Left, Move_Right, Template_Filter, Comment })
+            foreach (PictureBox Item in new PictureBox[] { Template_List, ScrollButton, Template_Search, Template_Archive, Move_Left, Move_Right, Template_Filter, Comment })
             {
-                ((PictureBox)Item).Image = new Bitmap(Item.Width, Item.Height);
+                Item.Image = new Bitmap(Item.Width, Item.Height);
             }
             foreach (PictureBox Item in PicList)
             {
@@ -148,7 +148,7 @@ namespace Shockmaster
             graphics.Clear(Template_Filter.BackColor);
             graphics.DrawImage(Bitmaps.Template_Filter, 0, 0);
             graphics.FillRectangle(Globals.BrushListGreyTxt, 20, 30, 240, 35);
-            graphics.FillRectangle(Globals.BrushListOragneTxt, 20, 90, 240, 35);
+            graphics.FillRectangle(Globals.BrushListOrangeTxt, 20, 90, 240, 35);
             graphics.FillRectangle(Globals.BrushListGreenTxt, 20, 150, 240, 35);
             graphics.FillRectangle(Globals.BrushListBlueTxt, 20, 210, 240, 35);
 
@@ -265,7 +265,7 @@ namespace Shockmaster
                 Brush TypeBrush = Globals.BrushListGreyTxt;
                 if (Type == Convert.ToByte(Globals.IndicationType.Triggerpoints))
                 {
-                    TypeBrush = Globals.BrushListOragneTxt;
+                    TypeBrush = Globals.BrushListOrangeTxt;
                 }
                 else if (Type == Convert.ToByte(Globals.IndicationType.Sports))
                 {
@@ -540,11 +540,11 @@ namespace Shockmaster
                 }
                 if ((e.X > 571) && (e.X < 691) && (e.Y > 133) && (e.Y < 193))
                 {
-                    Program.keybd_event((byte)32, 0, 0, 0);
+                    Program.keybd_event((byte)Keys.Space, 0, 0, 0);
                 }
                 if ((e.X > 708) && (e.X < 768) && (e.Y > 7) && (e.Y < 67))
                 {
-                    Program.keybd_event((byte)8, 0, 0, 0);
+                    Program.keybd_event((byte)Keys.Back, 0, 0, 0);
                 }
                 if ((e.X > 708) && (e.X < 768) && (e.Y > 133) && (e.Y < 193))
                 {

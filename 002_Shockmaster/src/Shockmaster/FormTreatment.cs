@@ -702,9 +702,9 @@ namespace Shockmaster
 		}
 		
 		//The light grey background of the applicator bitmap is made transparent
-	        ImageAttributes Nottransparency = new ImageAttributes();
+	        ImageAttributes Transparency = new ImageAttributes();
 	        // The colour key makes the light grey background of the applicator bitmap see-through.
-	        Nottransparency.SetColorKey(Color.FromArgb(241, 241, 241), Color.FromArgb(241, 241, 241));
+	        Transparency.SetColorKey(Color.FromArgb(241, 241, 241), Color.FromArgb(241, 241, 241));
 	        
 		//Draw the actual picture icon
 		int CurrentAppID;
@@ -713,8 +713,8 @@ namespace Shockmaster
 		else
 		CurrentAppID = XmlData.XMLMergedIndications.Indication.FindByID(XmlData.XMLSelectedIndicationID).GetSequenceRows()[Current_Seq_Number].Applicator1;
 		
-                graphics.DrawImage(Bitmaps.Applicators[CurrentAppID], new Rectangle(0, 60, Bitmaps.Applicators[CurrentAppID].Width, Bitmaps.Applicators[CurrentAppID].Height), 0, 0, Bitmaps.Applicators[CurrentAppID].Width, Bitmaps.Applicators[CurrentAppID].Height, GraphicsUnit.Pixel, Nottransparency);
-                Nottransparency.Dispose();
+                graphics.DrawImage(Bitmaps.Applicators[CurrentAppID], new Rectangle(0, 60, Bitmaps.Applicators[CurrentAppID].Width, Bitmaps.Applicators[CurrentAppID].Height), 0, 0, Bitmaps.Applicators[CurrentAppID].Width, Bitmaps.Applicators[CurrentAppID].Height, GraphicsUnit.Pixel, Transparency);
+                Transparency.Dispose();
 	    		    
 	        //Now draw the picture icon indicators below the applicator icon
 	        if(NrOfTreatmentPictures > 1)
@@ -1209,7 +1209,7 @@ namespace Shockmaster
 	    
 	    if(TempIndication == true)
 	    {
-	        XmlData.XMLPatientTreatmentFormData.Treatment.AddTreatmentRow(XmlData.XMLPatientTreatmentFormData.Patient[0], XmlData.XMLTempIndication.Indication.FindByID(XmlData.XMLSelectedIndicationID).Name, System.DateTime.Now, "", (short)XmlData.Current_Patient_Vas_Score, XmlData.XMLTempIndication.Indication.FindByID(XmlData.XMLSelectedIndicationID).FreeMode).ID = MaxTreatmentID;
+	        XmlData.XMLPatientTreatmentFormData.Treatment.AddTreatmentRow(XmlData.XMLPatientTreatmentFormData.Patient[0], XmlData.XMLTempIndication.Indication.FindByID(XmlData.XMLSelectedIndicationID).Name, System.DateTime.Now, "", XmlData.Current_Patient_Vas_Score, XmlData.XMLTempIndication.Indication.FindByID(XmlData.XMLSelectedIndicationID).FreeMode).ID = MaxTreatmentID;
 	
 	        //Fill in the indication completely at once
 	        for(int SeqNr = 0; SeqNr < XmlData.XMLTempIndication.Indication.FindByID(XmlData.XMLSelectedIndicationID).GetSequenceRows().Length; SeqNr++)
@@ -1231,18 +1231,18 @@ namespace Shockmaster
 		//Sequence-Random-Mode
 	        if(XmlData.XMLSelectedIndicationID == -1)
 	        {
-	            XmlData.XMLPatientTreatmentFormData.Treatment.AddTreatmentRow(XmlData.XMLPatientTreatmentFormData.Patient[0], XmlData.XMLSelectedStringRow.Free_txt + " " + XmlData.XMLSelectedStringRow.Indication_txt, System.DateTime.Now, "", (short)XmlData.Current_Patient_Vas_Score, true).ID = MaxTreatmentID;
+	            XmlData.XMLPatientTreatmentFormData.Treatment.AddTreatmentRow(XmlData.XMLPatientTreatmentFormData.Patient[0], XmlData.XMLSelectedStringRow.Free_txt + " " + XmlData.XMLSelectedStringRow.Indication_txt, System.DateTime.Now, "", XmlData.Current_Patient_Vas_Score, true).ID = MaxTreatmentID;
 
 		    // The free sequence row gets no explicit ID here. It takes applicator 1 and the
 		    // current parameters.
-		    XmlData.XMLPatientTreatmentFormData.Sequence.AddSequenceRow(XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID), XmlData.XMLSelectedStringRow.Sequence + " 1", (ushort)1, (short)ShockwaveModule.Set_Pressure, (short)ShockwaveModule.Set_Shocks, (short)ShockwaveModule.Frequency, false);
+		    XmlData.XMLPatientTreatmentFormData.Sequence.AddSequenceRow(XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID), XmlData.XMLSelectedStringRow.Sequence + " 1", (ushort)1, ShockwaveModule.Set_Pressure, (short)ShockwaveModule.Set_Shocks, (short)ShockwaveModule.Frequency, false);
 
 		    NrOfSequences = 1;
 		    Current_Seq_Number = 0;
                 }
 	        else	//Patient+Indication-mode
 	        {
-	            XmlData.XMLPatientTreatmentFormData.Treatment.AddTreatmentRow(XmlData.XMLPatientTreatmentFormData.Patient[0], XmlData.XMLMergedIndications.Indication.FindByID(XmlData.XMLSelectedIndicationID).Name, System.DateTime.Now, "", (short)XmlData.Current_Patient_Vas_Score, false).ID = MaxTreatmentID;
+	            XmlData.XMLPatientTreatmentFormData.Treatment.AddTreatmentRow(XmlData.XMLPatientTreatmentFormData.Patient[0], XmlData.XMLMergedIndications.Indication.FindByID(XmlData.XMLSelectedIndicationID).Name, System.DateTime.Now, "", XmlData.Current_Patient_Vas_Score, false).ID = MaxTreatmentID;
 
 		    //Fill in the indication completely at once
 	            for(int SeqNr = 0; SeqNr < XmlData.XMLMergedIndications.Indication.FindByID(XmlData.XMLSelectedIndicationID).GetSequenceRows().Length; SeqNr++)
@@ -1762,7 +1762,7 @@ namespace Shockmaster
 			    // so a free treatment grows one sequence at a time.
 			    if(Current_Seq_Number == NrOfSequences)
 			    {
-			        XmlData.XMLPatientTreatmentFormData.Sequence.AddSequenceRow(XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID), XmlData.XMLSelectedStringRow.Sequence + " " + (Current_Seq_Number + 1).ToString(), (ushort)1, (short)ShockwaveModule.Pressure_default, (short)ShockwaveModule.Shocks_default, (short)ShockwaveModule.Frequency_default, false);
+			        XmlData.XMLPatientTreatmentFormData.Sequence.AddSequenceRow(XmlData.XMLPatientTreatmentFormData.Treatment.FindByID(MaxTreatmentID), XmlData.XMLSelectedStringRow.Sequence + " " + (Current_Seq_Number + 1).ToString(), ShockwaveModule.Applicator_default, ShockwaveModule.Pressure_default, (short)ShockwaveModule.Shocks_default, (short)ShockwaveModule.Frequency_default, false);
 			        NrOfSequences += 1;
 			    }
 			break;
@@ -2016,7 +2016,7 @@ namespace Shockmaster
 	    if(sender == Button_Vas)
 	    {		
 		//Change the position of the Vas button
-		if((MouseButtons)e.Button != MouseButtons.None)
+		if(e.Button != MouseButtons.None)
 		{
 		    Move_Vas_Button();
 		}
@@ -2025,7 +2025,7 @@ namespace Shockmaster
 	    if(sender == Template_Vas)
 	    {
 		//Change the position of the Vas button
-		if((e.X > 54) && (e.X < 352) && (e.Y > 120) && (e.Y < 175) && ((MouseButtons)e.Button != MouseButtons.None))
+		if((e.X > 54) && (e.X < 352) && (e.Y > 120) && (e.Y < 175) && (e.Button != MouseButtons.None))
 		{
 		    Move_Vas_Button();
 		}

@@ -246,7 +246,7 @@ namespace Shockmaster
         public static Brush BrushMenuItemDisabledTxt = new SolidBrush(Color.FromArgb(95, 96, 62));		//Gedimmt im Hauptmenü
 
         public static Brush BrushListGreyTxt = new SolidBrush(Color.FromArgb(30, 44, 10));		//Allgemein Graucode
-        public static Brush BrushListOragneTxt = new SolidBrush(Color.FromArgb(223, 83, 13));	//PatientenID, Custom Indications
+        public static Brush BrushListOrangeTxt = new SolidBrush(Color.FromArgb(223, 83, 13));	//PatientenID, Custom Indications
         public static Brush BrushListGreenTxt = new SolidBrush(Color.FromArgb(111, 150, 5));
         public static Brush BrushListBlueTxt = new SolidBrush(Color.FromArgb(8, 146, 251));
         public static Brush BrushListBlueDarkTxt = new SolidBrush(Color.FromArgb(63, 72, 204));

@@ -300,7 +300,7 @@ namespace Shockmaster
 				}
 				else if(Type == Convert.ToByte(Globals.IndicationType.Triggerpoints))
 				{
-					g.DrawString(NewString, Globals.Font_Size_2, Globals.BrushListOragneTxt, 4, 4);
+					g.DrawString(NewString, Globals.Font_Size_2, Globals.BrushListOrangeTxt, 4, 4);
 				}
 				else if(Type == Convert.ToByte(Globals.IndicationType.Sports))
 				{

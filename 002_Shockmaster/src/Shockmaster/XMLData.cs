@@ -818,14 +818,14 @@ namespace Shockmaster
             }
             ValidationEventHandler eventHandler = new ValidationEventHandler(HandleValidationEvent);
             StringReader xsd = new StringReader(XSD_Scheme_String);
-            XmlSchema openapiScheme = XmlSchema.Read(xsd, eventHandler);
+            XmlSchema schema = XmlSchema.Read(xsd, eventHandler);
             XmlReaderSettings settings = new XmlReaderSettings();
             // Warnings are reported too, so any schema warning also marks the file invalid through
             // HandleValidationEvent.
             settings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
             settings.ValidationType = ValidationType.Schema;
             settings.ValidationEventHandler += eventHandler;
-            settings.Schemas.Add(openapiScheme);
+            settings.Schemas.Add(schema);
             StringReader source = new StringReader(temp);
             XmlReader reader = XmlReader.Create(source, settings);
 
