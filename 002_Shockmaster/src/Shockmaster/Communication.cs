@@ -74,32 +74,32 @@ namespace Shockmaster
                 // ------------------  State 1 -------------------
                 // prepair messages to send
                 case CommunicationState.Set_Parameters:
-                    RS232TxBuffer[0] = (byte)0x01;
-                    RS232TxBuffer[1] = (byte)0x4F;
-                    RS232TxBuffer[2] = (byte)0x02;
-                    RS232TxBuffer[3] = (byte)0x00;
+                    RS232TxBuffer[0] = 0x01;
+                    RS232TxBuffer[1] = 0x4F;
+                    RS232TxBuffer[2] = 0x02;
+                    RS232TxBuffer[3] = 0x00;
                     if (ResetPulses) { RS232TxBuffer[3] = Convert.ToByte(RS232TxBuffer[3] | 8); }
                     if (CountEnable) { RS232TxBuffer[3] = Convert.ToByte(RS232TxBuffer[3] | 4); }
                     // The flags sit in the low nibble (ResetPulses 8, CountEnable 4), so the byte
                     // is sent as one ASCII hex digit; e.g. both set gives 12, sent as 'C'.
                     NibleToHex(ref RS232TxBuffer[3]);    
-                    RS232TxBuffer[4] = (byte)0x00;
+                    RS232TxBuffer[4] = 0x00;
                     if (Valve1) { RS232TxBuffer[4] = Convert.ToByte(RS232TxBuffer[4] | 1); }
                     if (Pump) { RS232TxBuffer[4] = Convert.ToByte(RS232TxBuffer[4] | 2); }
                     if (Valve2) { RS232TxBuffer[4] = Convert.ToByte(RS232TxBuffer[4] | 4); }
                     NibleToHex(ref RS232TxBuffer[4]);   
-                    RS232TxBuffer[5] = (byte)0x3B;
+                    RS232TxBuffer[5] = 0x3B;
                     ByteToHex(Set_Pressure, out RS232TxBuffer[6], out RS232TxBuffer[7]);
-                    RS232TxBuffer[8] = (byte)0x3B;
+                    RS232TxBuffer[8] = 0x3B;
                     WordToHex(Set_Shocks, out RS232TxBuffer[9], out RS232TxBuffer[10], out RS232TxBuffer[11], out RS232TxBuffer[12]);
-                    RS232TxBuffer[13] = (byte)0x3B;
+                    RS232TxBuffer[13] = 0x3B;
                     WordToHex(Frequency, out RS232TxBuffer[14], out RS232TxBuffer[15], out RS232TxBuffer[16], out RS232TxBuffer[17]);
-                    RS232TxBuffer[18] = (byte)0x3B;
+                    RS232TxBuffer[18] = 0x3B;
                     ByteToHex(PulsLen, out RS232TxBuffer[19], out RS232TxBuffer[20]);
-                    RS232TxBuffer[21] = (byte)0x3B;
+                    RS232TxBuffer[21] = 0x3B;
                     ByteToHex(CoorRead, out RS232TxBuffer[22], out RS232TxBuffer[23]);
-                    RS232TxBuffer[24] = (byte)0x3B;
-                    RS232TxBuffer[25] = (byte)0x03;
+                    RS232TxBuffer[24] = 0x3B;
+                    RS232TxBuffer[25] = 0x03;
                     // The checksum covers bytes 0..25 and is written as two hex digits into 26 and
                     // 27, so the frame totals TXMessageLength (28) bytes.
                     CalcCRC(RS232TxBuffer, 26, out RS232TxBuffer[26], out RS232TxBuffer[27]);
@@ -137,7 +137,7 @@ namespace Shockmaster
                 case CommunicationState.Analyse_Answer:
                     // When nothing was read, the buffer still holds the previous reply; only the
                     // length check keeps that stale data from being decoded again.
-                    CalcCRC(RS232RxBuffer, (int)(RXMessageLength-2), out CalcCRC_High, out CalcCRC_Low);
+                    CalcCRC(RS232RxBuffer, RXMessageLength-2, out CalcCRC_High, out CalcCRC_Low);
                     if (RS232RxBuffer[1] == 0x4F && Globals.CurrentRXMessageLength == RXMessageLength && CalcCRC_High == RS232RxBuffer[RXMessageLength - 2] && CalcCRC_Low == RS232RxBuffer[RXMessageLength - 1])
                     {
                         HexToByte(RS232RxBuffer[6], RS232RxBuffer[7], out ShockwaveModule.Inputs);
@@ -241,10 +241,10 @@ namespace Shockmaster
         {
             // Only the low 16 bits are sent; e.g. 4660 (0x1234) becomes '1','2','3','4', and
             // higher bits are dropped.
-            b3 = Convert.ToByte((input & (int)0xF000) >> 12);
-            b2 = Convert.ToByte((input & (int)0x0F00) >> 8);
-            b1 = Convert.ToByte((input & (int)0x00F0) >> 4);
-            b0 = Convert.ToByte(input & (int)0x000F);
+            b3 = Convert.ToByte((input & 0xF000) >> 12);
+            b2 = Convert.ToByte((input & 0x0F00) >> 8);
+            b1 = Convert.ToByte((input & 0x00F0) >> 4);
+            b0 = Convert.ToByte(input & 0x000F);
             NibleToHex(ref b3);
             NibleToHex(ref b2);
             NibleToHex(ref b1);
@@ -277,8 +277,8 @@ namespace Shockmaster
                 sum = sum + input[i];
             }
             // Only the low byte of the sum is used; e.g. a sum of 0x1A7 is sent as 'A','7'.
-            bH = Convert.ToByte((sum & (int)0x00F0) >> 4);
-            bL = Convert.ToByte(sum & (int)0x000F);
+            bH = Convert.ToByte((sum & 0x00F0) >> 4);
+            bL = Convert.ToByte(sum & 0x000F);
             NibleToHex(ref bH);
             NibleToHex(ref bL);
         }

@@ -1,6 +1,5 @@
 namespace Shockmaster
 {
-    using Shockmaster;
     using System;
     using System.ComponentModel;
     using System.Diagnostics;
@@ -53,7 +52,7 @@ namespace Shockmaster
 
         private void ExitDebugButton_Click(object sender, EventArgs e)
         {
-            this.FormMain.GotoMenu(global::Shockmaster.FormMain.MenuType.Treatment);
+            this.FormMain.GotoMenu(FormMain.MenuType.Treatment);
         }
 
         /// <summary>

@@ -215,7 +215,7 @@ namespace Shockmaster
 
             DrawListItem_Right(PicSettingsLanguage1, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage2, "", "", false, false, false);
-            DrawListItem_Right(PicSettingsLanguage3, "" + "   " + XmlData.XMLParameters.Params[0].HandpieceCounter1 + "   " + XmlData.XMLSelectedStringRow.Shocks_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
+            DrawListItem_Right(PicSettingsLanguage3, "   " + XmlData.XMLParameters.Params[0].HandpieceCounter1 + "   " + XmlData.XMLSelectedStringRow.Shocks_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
             DrawListItem_Right(PicSettingsLanguage4, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage5, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage6, "", "", false, false, false);
@@ -239,7 +239,7 @@ namespace Shockmaster
 
             DrawListItem_Right(PicSettingsLanguage1, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage2, "", "", false, false, false);
-            DrawListItem_Right(PicSettingsLanguage3, "" + "   " + XmlData.XMLParameters.Params[0].HandpieceCounter2 + "   " + XmlData.XMLSelectedStringRow.Shocks_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
+            DrawListItem_Right(PicSettingsLanguage3, "   " + XmlData.XMLParameters.Params[0].HandpieceCounter2 + "   " + XmlData.XMLSelectedStringRow.Shocks_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
             DrawListItem_Right(PicSettingsLanguage4, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage5, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage6, "", "", false, false, false);
@@ -263,7 +263,7 @@ namespace Shockmaster
 
             DrawListItem_Right(PicSettingsLanguage1, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage2, "", "", false, false, false);
-            DrawListItem_Right(PicSettingsLanguage3, "" + "   " + XmlData.XMLParameters.Params[0].VactorCounter + "   " + XmlData.XMLSelectedStringRow.Shocks_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
+            DrawListItem_Right(PicSettingsLanguage3, "   " + XmlData.XMLParameters.Params[0].VactorCounter + "   " + XmlData.XMLSelectedStringRow.Shocks_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
             DrawListItem_Right(PicSettingsLanguage4, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage5, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage6, "", "", false, false, false);
@@ -336,7 +336,7 @@ namespace Shockmaster
             DrawListItem_Right(PicSettingsLanguage3, "", "", false, false, false);
             // FadeInSpeed is shown divided by 100, so a stored 50 is displayed as 0.5 bar per
             // second.
-            DrawListItem_Right(PicSettingsLanguage4, "" + "   " + (XmlData.XMLParameters.Params[0].FadeInSpeed / 100.0).ToString("0.##", Globals.CurrentCulture) + " " + XmlData.XMLSelectedStringRow.Bar_txt + " / " + XmlData.XMLSelectedStringRow.Sec_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
+            DrawListItem_Right(PicSettingsLanguage4, "   " + (XmlData.XMLParameters.Params[0].FadeInSpeed / 100.0).ToString("0.##", Globals.CurrentCulture) + " " + XmlData.XMLSelectedStringRow.Bar_txt + " / " + XmlData.XMLSelectedStringRow.Sec_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
             DrawListItem_Right(PicSettingsLanguage5, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage6, "", "", false, false, false);
             DrawListItem_Right(PicSettingsLanguage7, "", "", false, false, false);
@@ -1034,7 +1034,7 @@ namespace Shockmaster
                     ButtonLarge2.Refresh();
                     graphics.Dispose();
 
-                    DrawListItem_Right(PicSettingsLanguage4, "" + "   " + (XmlData.XMLParameters.Params[0].FadeInSpeed / 100.0).ToString("0.##", Globals.CurrentCulture) + " " + XmlData.XMLSelectedStringRow.Bar_txt + " / " + XmlData.XMLSelectedStringRow.Sec_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
+                    DrawListItem_Right(PicSettingsLanguage4, "   " + (XmlData.XMLParameters.Params[0].FadeInSpeed / 100.0).ToString("0.##", Globals.CurrentCulture) + " " + XmlData.XMLSelectedStringRow.Bar_txt + " / " + XmlData.XMLSelectedStringRow.Sec_txt, "", false, false, XmlData.XMLParameters.Params[0].LanguageID == 14);
                     // Timer interval = 10000 / FadeInSpeed ms. Example: speed 50 gives 200 ms,
                     // speed 5 gives 2000 ms. FadeInSpeed must never reach 0, because that would
                     // make the interval infinite.

@@ -335,7 +335,7 @@ namespace Shockmaster
                             // Compensated_pressures has keys 10 to 50 only, so Set_Pressure must
                             // stay in that range or the lookup throws. During fade-in the Standard
                             // output uses the value stored for 10, e.g. 11.
-                            Actual_Pressure = Compensated_pressures[Convert.ToByte(10)];
+                            Actual_Pressure = Compensated_pressures[10];
                         }
                         else
                         {
@@ -364,7 +364,7 @@ namespace Shockmaster
                     {
                         if (Globals.FadeInStart)
                         {
-                            Actual_Pressure = Compensated_pressures[Convert.ToByte(10)];
+                            Actual_Pressure = Compensated_pressures[10];
                         }
                         else
                         {

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Timers;
 using System.Drawing.Text;
-using Shockmaster;
 
 namespace Shockmaster
 {

@@ -244,8 +244,7 @@ namespace Shockmaster
 
         public void DrawSequencePicture()
         {
-            System.Drawing.GraphicsUnit gu = GraphicsUnit.World;
-            gu = GraphicsUnit.Pixel;
+            System.Drawing.GraphicsUnit gu = GraphicsUnit.Pixel;
             // The source rectangle is twice the box size, so the picture is drawn at half scale. A
             // 204×147 box takes a 408×294 region of the image.
             Rectangle sourceRect = new Rectangle(0, 0, SeqPicture.Width * 2, SeqPicture.Height * 2);

@@ -311,8 +311,8 @@ namespace Shockmaster
             else if (this.CurrentAction == Action.Edit)
             {
                 // Indicationendaten eintragen
-                this.Indication_Name.Text = XmlData.XMLCustomIndications.Indication.FindByID(ID).Name.ToString();
-                this.Indication_Remarks.Text = XmlData.XMLCustomIndications.Indication.FindByID(ID).Remarks.ToString();
+                this.Indication_Name.Text = XmlData.XMLCustomIndications.Indication.FindByID(ID).Name;
+                this.Indication_Remarks.Text = XmlData.XMLCustomIndications.Indication.FindByID(ID).Remarks;
 
                 // At most five sequences fit in the fixed arrays. Stored values in tenths are
                 // turned back into units. For example, 25 becomes 2.5.
@@ -787,7 +787,7 @@ namespace Shockmaster
                         this.KeyboardButton.Top = ButtonCoord_Temp[n, 1] + PictureKeyboard1.Location.Y - 4;
 
                         Graphics KeyboardButtonDown = Graphics.FromImage(this.KeyboardButton.Image);
-                        KeyboardButtonDown.DrawImage(global::Shockmaster.Bitmaps.KeyboardButton, 0, 0);
+                        KeyboardButtonDown.DrawImage(Bitmaps.KeyboardButton, 0, 0);
                         StrSize = KeyboardButtonDown.MeasureString(this.Character.ToString(), Globals.Font_Size_3);
                         KeyboardButtonDown.DrawString(this.Character.ToString(), Globals.Font_Size_3, Globals.BrushKeyboardButtonTxt, this.KeyboardButton.Width / 2 - StrSize.Width / 2, this.KeyboardButton.Height / 2 - StrSize.Height / 2);
                         KeyboardButtonDown.Dispose();
@@ -824,7 +824,7 @@ namespace Shockmaster
                 {
                     this.BackspaceButton.Visible = true;
                     // Virtual-key 8 is Backspace.
-                    Program.keybd_event((byte)8, 0, 0, 0);
+                    Program.keybd_event((byte)Keys.Back, 0, 0, 0);
                 }
 
                 // Return
@@ -832,7 +832,7 @@ namespace Shockmaster
                 {
                     this.ReturnButton.Visible = true;
                     // Virtual-key 13 is Return.
-                    Program.keybd_event((byte)13, 0, 0, 0);
+                    Program.keybd_event((byte)Keys.Return, 0, 0, 0);
                 }
 
                 // Space
@@ -855,7 +855,7 @@ namespace Shockmaster
                     {
                         // Virtual-key 32 is Space. The same fullness rule as for character keys
                         // applies.
-                        Program.keybd_event((byte)32, 0, 0, 0);
+                        Program.keybd_event((byte)Keys.Space, 0, 0, 0);
                     }
 
                 }
@@ -865,14 +865,14 @@ namespace Shockmaster
                 {
                     this.LeftButton.Visible = true;
                     // Virtual-keys 37 and 39 are Left and Right arrows.
-                    Program.keybd_event((byte)37, 0, 0, 0);
+                    Program.keybd_event((byte)Keys.Left, 0, 0, 0);
                 }
 
                 // Cursor rechts
                 if (e.X > 708 && e.X < 767 && e.Y > 196 && e.Y < 250)
                 {
                     this.RightButton.Visible = true;
-                    Program.keybd_event((byte)39, 0, 0, 0);
+                    Program.keybd_event((byte)Keys.Right, 0, 0, 0);
                 }
 
                 // Cursor hoch
@@ -884,7 +884,7 @@ namespace Shockmaster
                     if (this.CurrentDataInput == DataInput.Input3)
                     {
                         // Virtual-keys 38 and 40 are Up and Down arrows.
-                        Program.keybd_event((byte)38, 0, 0, 0);
+                        Program.keybd_event((byte)Keys.Up, 0, 0, 0);
                     }
                 }
 
@@ -894,7 +894,7 @@ namespace Shockmaster
                     this.DownButton.Visible = true;
                     if (this.CurrentDataInput == DataInput.Input3)
                     {
-                        Program.keybd_event((byte)40, 0, 0, 0);
+                        Program.keybd_event((byte)Keys.Down, 0, 0, 0);
                         
                     }
                 }
@@ -926,7 +926,7 @@ namespace Shockmaster
                         this.KeyboardButton2.Top = ButtonCoord_Temp[n, 1] + PictureKeyboard1.Location.Y - 4;
 
                         Graphics KeyboardButtonDown = Graphics.FromImage(this.KeyboardButton2.Image);
-                        KeyboardButtonDown.DrawImage(global::Shockmaster.Bitmaps.KeyboardButton, 0, 0);
+                        KeyboardButtonDown.DrawImage(Bitmaps.KeyboardButton, 0, 0);
                         StrSize = KeyboardButtonDown.MeasureString(this.Character.ToString(), Globals.Font_Size_3);
                         KeyboardButtonDown.DrawString(this.Character.ToString(), Globals.Font_Size_3, Globals.BrushKeyboardButtonTxt, this.KeyboardButton2.Width / 2 - StrSize.Width / 2, this.KeyboardButton2.Height / 2 - StrSize.Height / 2);
                         KeyboardButtonDown.Dispose();
@@ -944,7 +944,7 @@ namespace Shockmaster
                 if (e.X > 708 && e.X < 767 && e.Y > 7 && e.Y < 62)
                 {
                     this.BackspaceButton.Visible = true;
-                    Program.keybd_event((byte)8, 0, 0, 0);
+                    Program.keybd_event((byte)Keys.Back, 0, 0, 0);
                 }
 
                 #endregion----------------------------------------------------------------------------
@@ -1354,7 +1354,7 @@ namespace Shockmaster
                                     XmlData.XMLCustomIndications.Indication.FindByID(this.Indication_ID).GetSequenceRows()[I].Pressure_Default = (short)(Pressure_Seq[I] * 10);
                                     XmlData.XMLCustomIndications.Indication.FindByID(this.Indication_ID).GetSequenceRows()[I].Shocks_Default = (short)(Shocks_Seq[I]);
                                     XmlData.XMLCustomIndications.Indication.FindByID(this.Indication_ID).GetSequenceRows()[I].Frequency_Default = (short)(Frequency_Seq[I] * 10);
-                                    XmlData.XMLCustomIndications.Indication.FindByID(this.Indication_ID).GetSequenceRows()[I].Applicator1 = (ushort)Applicator_Seq[I];
+                                    XmlData.XMLCustomIndications.Indication.FindByID(this.Indication_ID).GetSequenceRows()[I].Applicator1 = Applicator_Seq[I];
                                 }
                                 // The list count is bumped only here, once the new indication is
                                 // actually kept. The Edit path leaves it alone.
@@ -1500,9 +1500,9 @@ namespace Shockmaster
 
 				// MaxFrequency is held in tenths, like the stored values. For example, 150 allows
 				// at most 15.0 Hz.
-				if(Frequency_Seq[this.SelectedSequence - 1] > (double)this.MaxFrequency / 10)
+				if(Frequency_Seq[this.SelectedSequence - 1] > this.MaxFrequency / 10)
 				{
-					Frequency_Seq[this.SelectedSequence - 1] = (double)this.MaxFrequency / 10;
+					Frequency_Seq[this.SelectedSequence - 1] = this.MaxFrequency / 10;
 					
 					this.Indication_Frequency.Text = Frequency_Seq[this.SelectedSequence - 1].ToString("0.0", Globals.CurrentCulture);
 				}
@@ -2015,9 +2015,9 @@ namespace Shockmaster
                 this.Pressure_Seq[this.SelectedSequence - 1] = (double)ShockwaveModule.Pressure_Max / 10;
                 this.Indication_Pressure.Text = this.Pressure_Seq[this.SelectedSequence - 1].ToString("0.0", Globals.CurrentCulture);
             }
-            else if (this.Pressure_Seq[this.SelectedSequence - 1] < (double)1)
+            else if (this.Pressure_Seq[this.SelectedSequence - 1] < 1)
             {
-                this.Pressure_Seq[this.SelectedSequence - 1] = (double)1;
+                this.Pressure_Seq[this.SelectedSequence - 1] = 1;
                 this.Indication_Pressure.Text = this.Pressure_Seq[this.SelectedSequence - 1].ToString("0.0", Globals.CurrentCulture);
             }
         }
@@ -2054,9 +2054,9 @@ namespace Shockmaster
             }
             // Entries above the applicator's ceiling are cut to it. No lower bound is applied
             // here.
-            if (Frequency_Seq[this.SelectedSequence - 1] > (double)this.MaxFrequency / 10)
+            if (Frequency_Seq[this.SelectedSequence - 1] > this.MaxFrequency / 10)
             {
-                Frequency_Seq[this.SelectedSequence - 1] = (double)this.MaxFrequency / 10;
+                Frequency_Seq[this.SelectedSequence - 1] = this.MaxFrequency / 10;
                 this.Indication_Frequency.Text = Frequency_Seq[this.SelectedSequence - 1].ToString("0.0", Globals.CurrentCulture);
             }
         }

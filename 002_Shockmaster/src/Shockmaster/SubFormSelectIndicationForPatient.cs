@@ -152,7 +152,7 @@ namespace Shockmaster
                 {
                     for (int j = 0; j < NrOfIndications; j++)
                     {
-                        if (String.Compare(XmlData.XMLPatientTreatmentFormData.Patient[0].GetTreatmentRows()[i].Name, IndicationNames[j].ToString()) == 0)
+                        if (String.Compare(XmlData.XMLPatientTreatmentFormData.Patient[0].GetTreatmentRows()[i].Name, IndicationNames[j]) == 0)
                         {
                             TreatmentID[j].Add(XmlData.XMLPatientTreatmentFormData.Patient[0].GetTreatmentRows()[i].ID);
                         }
@@ -232,14 +232,14 @@ namespace Shockmaster
                 i = 1;
                 DrawListItem(PicInd1, XmlData.XMLSelectedStringRow.SelIndBody_txt, SelItemIndex - ScrollIndex == 0, true);
                 DrawListItem(PicInd2, (XmlData.XMLSelectedStringRow.Free_txt +  " " + XmlData.XMLSelectedStringRow.Indication_txt), SelItemIndex - ScrollIndex == 1, true);
-                DrawListItem(PicInd3, IndicationNames[0].ToString(), SelItemIndex - ScrollIndex == 2, false);
+                DrawListItem(PicInd3, IndicationNames[0], SelItemIndex - ScrollIndex == 2, false);
             }
             else if (ScrollIndex == 2)
             {
                 i = 2;
                 DrawListItem(PicInd1, (XmlData.XMLSelectedStringRow.Free_txt + " " + XmlData.XMLSelectedStringRow.Indication_txt), SelItemIndex - ScrollIndex == 0, true);
-                DrawListItem(PicInd2, IndicationNames[0].ToString(), SelItemIndex - ScrollIndex == 1, false);
-                DrawListItem(PicInd3, IndicationNames[1].ToString(), SelItemIndex - ScrollIndex == 2, false);
+                DrawListItem(PicInd2, IndicationNames[0], SelItemIndex - ScrollIndex == 1, false);
+                DrawListItem(PicInd3, IndicationNames[1], SelItemIndex - ScrollIndex == 2, false);
             }
             //Scrollbare Elemente
             else
@@ -247,9 +247,9 @@ namespace Shockmaster
                 // From ScrollIndex 3 on, every row is a past indication. Row 1 shows
                 // IndicationNames[ScrollIndex - 3].
                 i = ScrollIndex;
-                DrawListItem(PicInd1, IndicationNames[i - 3].ToString(), SelItemIndex - ScrollIndex == 0, false);
-                DrawListItem(PicInd2, IndicationNames[i - 2].ToString(), SelItemIndex - ScrollIndex == 1, false);
-                DrawListItem(PicInd3, IndicationNames[i - 1].ToString(), SelItemIndex - ScrollIndex == 2, false);
+                DrawListItem(PicInd1, IndicationNames[i - 3], SelItemIndex - ScrollIndex == 0, false);
+                DrawListItem(PicInd2, IndicationNames[i - 2], SelItemIndex - ScrollIndex == 1, false);
+                DrawListItem(PicInd3, IndicationNames[i - 1], SelItemIndex - ScrollIndex == 2, false);
             }
 
 
@@ -258,15 +258,15 @@ namespace Shockmaster
             // IndicationNames[i].
             if ((TotalListItems - ScrollIndex) > 3)
             {
-                DrawListItem(PicInd4, IndicationNames[i].ToString(), SelItemIndex - ScrollIndex == 3, false);
+                DrawListItem(PicInd4, IndicationNames[i], SelItemIndex - ScrollIndex == 3, false);
             }
             if ((TotalListItems - ScrollIndex) > 4)
             {
-                DrawListItem(PicInd5, IndicationNames[i + 1].ToString(), SelItemIndex - ScrollIndex == 4, false);
+                DrawListItem(PicInd5, IndicationNames[i + 1], SelItemIndex - ScrollIndex == 4, false);
             }
             if ((TotalListItems - ScrollIndex) > 5)
             {
-                DrawListItem(PicInd6, IndicationNames[i + 2].ToString(), SelItemIndex - ScrollIndex == 5, false);
+                DrawListItem(PicInd6, IndicationNames[i + 2], SelItemIndex - ScrollIndex == 5, false);
             }
         }
 
